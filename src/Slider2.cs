@@ -251,4 +251,19 @@ public class Slider2:TouchLogicV2 {
     {
         exit.GetComponent<GUITexture>().texture = _skinBackButton.button.normal.background;
     }
+    // The touch is handed on to the checkpoint the carousel rests on, which selects it on a tap.
+    public override void OnTouchBeganAnywhere()
+    {
+        VerifyOnBeganAnywhere();
+        chkPoints[currenImg].GetComponent<SelectLevelMenu>().OnTouchBegan();
+    }
+    public override void OnTouchMovedAnywhere()
+    {
+        chkPoints[currenImg].GetComponent<SelectLevelMenu>().OnTouchMoved();
+    }
+    public override void OnTouchEndedAnywhere()
+    {
+        VerifyOnTouchEndedAnywhere();
+        chkPoints[currenImg].GetComponent<SelectLevelMenu>().OnTouchEnded();
+    }
 }
