@@ -11,7 +11,7 @@ public class EcgBackgroundEffect : MonoBehaviour {
 	/// Counts Update calls, not seconds, so the pulse length depends on frame rate.
 	/// </summary>
 	int _timeCont;
-	bool _active;
+	bool _active = true;
 	// Use this for initialization
 	void Start () {
 	
@@ -23,7 +23,7 @@ public class EcgBackgroundEffect : MonoBehaviour {
 	}
 
 	void Update () {
-		// Runs only while _active is true. A full pass ends by clearing it.
+		// Runs only while _active is true: from the start, for one pass that ends by clearing it.
 		if(_active)
 		{
 			# region LineEffect

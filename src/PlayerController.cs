@@ -98,11 +98,11 @@ public class PlayerController : MonoBehaviour
         float move = 0f;
         float horMove = PlayerPrefs.GetFloat("PlayerSpeed",speed);
         
-        // Step length ignores the sign of _moveHor. Speed 10 with a 0.02 s step gives 0.2 units
-        // per physics step.
+        // The step carries the sign of _moveHor. Speed 10 with a 0.02 s step gives 0.2 units per
+        // physics step.
         if(_moveHor != 0)
         {        
-            move = horMove;
+            move = horMove * _moveHor;
             move *= (float)Time.deltaTime;
         }
 

@@ -145,8 +145,8 @@ public class SceneIntro2 : MonoBehaviour {
 			break;
 		case 21:
 			PlayAudio(1);
-			// Scales the current music volume to three quarters.
-			Camera.main.GetComponent<AudioSource>().volume = Camera.main.GetComponent<AudioSource>().volume * (float)0.75;
+			// Brings the music muted in case 14 back, at three quarters.
+			Camera.main.GetComponent<AudioSource>().volume = (float)0.75;
 			break;
 		case 22:
 			// Moves to 23 now and to 24 after three seconds.

@@ -49,16 +49,15 @@ public class ScreenLevelSprite : MonoBehaviour {
 		// Position background to left, right, or center of screen;		
 		if (_position == _positions.left) {
 			transform.position = new Vector3(-worldScreenWidth/2, transform.position.y, transform.position.z);
-			// Each position overwrites the x scale set above with its own public factor. The right
-			// position uses scaleCenter, and center uses scaleRight.
+			// Each position overwrites the x scale set above with its own public factor.
 			transform.localScale = new Vector3(scaleLeft, transform.localScale.y, transform.localScale.z);
 		} else {
 			if (_position == _positions.right) {
 				transform.position = new Vector3(worldScreenWidth/2, transform.position.y, transform.position.z);
-				transform.localScale = new Vector3(scaleCenter, transform.localScale.y, transform.localScale.z);
+				transform.localScale = new Vector3(scaleRight, transform.localScale.y, transform.localScale.z);
 			} else {
 				transform.position = new Vector3(0, transform.position.y, transform.position.z);
-				transform.localScale = new Vector3(scaleRight, transform.localScale.y, transform.localScale.z);
+				transform.localScale = new Vector3(scaleCenter, transform.localScale.y, transform.localScale.z);
 			}
 		}
 	}

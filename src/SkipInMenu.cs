@@ -11,12 +11,12 @@ public class SkipInMenu : TouchLogicV2 {
 	private float alpha;
 	public float width1,height1;
 	public bool disableTouches;
-	private bool _initialTouch;
+	private bool _initialTouch = true;
 	public int ratioTextSize=15;
 
 	/// <summary>
-	/// _initialTouch starts false, so a touch still held when the scene opens cannot skip; a touch
-	/// must end first.
+	/// _initialTouch starts true; a touch still held when the scene opens sets it false, so that
+	/// touch must end first.
 	/// </summary>
 	void Start(){
 		alpha=0;
