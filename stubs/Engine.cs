@@ -9,7 +9,9 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; internal set; }
+        // Kept in double, as Unity keeps it, so that a near-zero timeScale still moves it on.
+        internal static double timeAsDouble;
+        public static float time => (float)timeAsDouble;
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;

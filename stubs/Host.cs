@@ -52,12 +52,15 @@ namespace StandIn
         /// <summary>Empties the scene, the stores and the clock, as at the start of the program.</summary>
         public static void Reset()
         {
+            // What scripts still hold from before (in static fields) is gone, as at a new start.
+            foreach (GameObject go in objects)
+                foreach (Component c in go.components) go.destroyed = c.destroyed = true;
             objects.Clear(); scenes.Clear(); toDestroy.Clear(); invokes.Clear(); routines.Clear();
             Labels.Clear(); Urls.Clear(); Logs.Clear(); Errors.Clear();
             sceneToLoad = null; loading = null; laying = true; fixedTime = 0;
             FrameCount = 0; SceneName = "";
             touches = new Touch[0]; key = false; screenWidth = 1920; screenHeight = 1080;
-            Time.time = 0; Time.deltaTime = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
+            Time.timeAsDouble = 0; Time.deltaTime = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
             PlayerPrefs.DeleteAll();
             GUI.skin = new GUISkin(); GUI.color = Color.white;
             GoogleMobileAds.Api.BannerView.Last = null;
@@ -106,7 +109,7 @@ namespace StandIn
             EndLaying();
             FrameCount++;
             Time.deltaTime = FrameLength * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.timeAsDouble += Time.deltaTime;
             Time.realtimeSinceStartup += FrameLength;
 
             foreach (MonoBehaviour mb in Live())
@@ -130,7 +133,7 @@ namespace StandIn
 
             foreach (Invocation inv in invokes.ToArray())
             {
-                if (inv.due > Time.time + 1e-5 || !invokes.Contains(inv)) continue;
+                if (inv.due > Time.timeAsDouble + 1e-9 || !invokes.Contains(inv)) continue;
                 if (inv.repeat < 0) invokes.Remove(inv); else inv.due += inv.repeat;
                 if (inv.target.destroyed) { invokes.Remove(inv); continue; }
                 if (!Call(inv.target, inv.method, null))
@@ -140,7 +143,7 @@ namespace StandIn
             foreach (Routine r in routines.ToArray())
             {
                 if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { Finish(r); continue; }
-                if (FrameCount < r.frame || Time.time + 1e-5 < r.time || (r.inner != null && !r.inner.done)) continue;
+                if (FrameCount < r.frame || Time.timeAsDouble + 1e-9 < r.time || (r.inner != null && !r.inner.done)) continue;
                 Step(r);
             }
 
@@ -263,7 +266,7 @@ namespace StandIn
             if (!more) { Finish(r); return; }
             object wait = r.body.Current;
             r.frame = FrameCount + 1;
-            r.time = wait is WaitForSeconds w ? Time.time + w.seconds : 0;
+            r.time = wait is WaitForSeconds w ? Time.timeAsDouble + w.seconds : 0;
             r.inner = wait as Coroutine;
         }
 
@@ -274,7 +277,7 @@ namespace StandIn
         }
 
         internal static void Invoke(MonoBehaviour target, string method, float time, float repeat)
-            => invokes.Add(new Invocation { target = target, method = method, due = Time.time + time, repeat = repeat });
+            => invokes.Add(new Invocation { target = target, method = method, due = Time.timeAsDouble + time, repeat = repeat });
 
         internal static void CancelInvoke(MonoBehaviour target, string method)
             => invokes.RemoveAll(i => i.target == target && i.method == method);
