@@ -214,7 +214,10 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
+        Color _color = Color.white;
+        // Unity keeps a TextMesh's colour as Color32: each channel clamped to 0..1 in steps of 1/255.
+        public Color color { get => _color; set => _color = new Color(Byte(value.r), Byte(value.g), Byte(value.b), Byte(value.a)); }
+        static float Byte(float v) => (float)Math.Round(Math.Clamp(v, 0f, 1f) * 255) / 255f;
     }
 
     public class GUITexture : Behaviour
