@@ -14,11 +14,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Host.LoadScene(sceneName, null);
@@ -29,7 +24,5 @@ namespace UnityEngine.SceneManagement
             Host.LoadScene(sceneName, operation);
             return operation;
         }
-
-        public static Scene GetActiveScene() => new Scene { name = Host.SceneName };
     }
 }
