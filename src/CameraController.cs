@@ -288,6 +288,7 @@ public class CameraController : MonoBehaviour {
 		float timeSinceStarted = Time.time - _startTime;
 		float percentageComplete = Mathf.Clamp(timeSinceStarted / duration, 0, 1);
 
+		_contSprite = 0;
 		for(int i=0; i<_sprites.Length; i++)
 		{
 			if(Vector3.Distance(_sprites[i].transform.position, _finalPointsSprites[i].transform.position) > 0.5)
@@ -370,6 +371,7 @@ public class CameraController : MonoBehaviour {
 		float timeSinceStarted = Time.time - _startTime;
 		float percentageComplete = Mathf.Clamp(timeSinceStarted / duration, 0, 1);
 
+		_contFadeSprite = 0;
 		for(int i=0; i<_fadeSprites.Length; i++)
 		{
 			if(_fadeSprites[i].GetComponent<Renderer>().material.color.a > 0)
@@ -405,6 +407,7 @@ public class CameraController : MonoBehaviour {
 		float timeSinceStarted = Time.time - _startTime;
 		float percentageComplete = Mathf.Clamp(timeSinceStarted / duration, 0, 1);
 		
+		_contFadeSprite = 0;
 		for(int i=0; i<_fadeSprites.Length; i++)
 		{
 			if(_fadeSprites[i].GetComponent<Renderer>().material.color.a < 1)
@@ -460,6 +463,7 @@ public class CameraController : MonoBehaviour {
 		float timeSinceStarted = Time.time - _startTime;
 		float percentageComplete = Mathf.Clamp(timeSinceStarted / duration, 0, 1);
 
+		_contResize = 0;
 		for(int i=0; i<_resizeSprites.Length; i++)
 		{
 			if(((_resizeSprites[i].transform.localScale.x < _resizeScale) && _upScale) || ((_resizeSprites[i].transform.localScale.x > _resizeScale) && !_upScale))

@@ -153,6 +153,32 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
+    public void Job02_CameraController_StepOfSeveralSpritesEndsWhenAllHaveArrived()
+    {
+        CameraController cc = Cam(typeof(CameraController)).GetComponent<CameraController>();
+        GameObject far = At(0), grows = At(0);
+        Frame();
+        cc.InitializeSpriteMovement(new[] { At(0), far }, new[] { At(0.2f), At(10) }, 1, null, true, false, false);
+        Frames(10);
+        Equal(0, cc.GetGeneralState());
+        while (cc.GetGeneralState() == 0) Frame();
+        Near(10, far);
+        cc.InitializeFadeSprites(new[] { At(0, true, 0), At(0) }, 1, new float[0], true, false);
+        Frames(10);
+        Equal(1, cc.GetGeneralState());
+        Seconds(1);
+        Equal(2, cc.GetGeneralState());
+        GameObject done = At(0);
+        done.transform.localScale = new Vector3(2, 2, 1);
+        cc.InitializeResize(new[] { grows, done }, 2, 1);
+        Frames(10);
+        Equal(2, cc.GetGeneralState());
+        Seconds(1);
+        Equal(3, cc.GetGeneralState());
+        Equal(2, grows.transform.localScale.x);
+    }
+
+    [Fact]
     public void Job03_Ending_PlaysThroughCreditsAndLogoToFullMenu()
     {
         SceneFinal2 f = Cam(typeof(SceneFinal2)).GetComponent<SceneFinal2>();
