@@ -338,15 +338,15 @@ namespace StandIn
 
         /// <summary>Instantiate: a copy of the object, its children and components, whose
         /// references to the original's own objects point to the copy's.</summary>
-        internal static GameObject Clone(GameObject original, Vector3? position, Quaternion? rotation)
+        internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(original, map);
             copy.name = original.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
-            if (position.HasValue) copy.transform.position = position.Value;
-            if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             Wake(copy);
             return copy;
         }

@@ -17,9 +17,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Host.QueueDestroy(obj);
 
-        public static T Instantiate<T>(T original) where T : Object
-            => (T)(Object)Host.Clone((GameObject)(Object)original, null, null);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => (T)(Object)Host.Clone((GameObject)(Object)original, position, rotation);
 
