@@ -30,8 +30,6 @@ public class BackGroundMessage : MonoBehaviour {
 		GetComponent<TextMesh>().text = string.Empty;
 		_initialScale = transform.localScale.x;
 		_originalColor = GetComponent<TextMesh>().color;
-		if (_type == 1)
-			InvokeRepeating ("FadeText", 1,_fadeDuration*2+2);
 	}
 	
 	void Update () {

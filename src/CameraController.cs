@@ -456,7 +456,8 @@ public class CameraController : MonoBehaviour {
 
 	/// <summary>
 	/// Direction comes from _upScale, which is set from the first sprite in InitializeResize. A
-	/// sprite counts as done once it reaches or passes _resizeScale in that direction.
+	/// sprite counts as done once it reaches or passes _resizeScale in that direction. A resize runs
+	/// beside a sprite move, so it leaves the clock and the state to the move, which ends the step.
 	/// </summary>
 	void ResizeSprites(float duration)
 	{
@@ -483,8 +484,6 @@ public class CameraController : MonoBehaviour {
 		if(_contResize == _resizeSprites.Length)
 		{
 			_resizeState = false;
-			_startTime = Time.time;
-			UpdateGeneralState();
 		}
 	}
 

@@ -13,21 +13,21 @@ public class CometMovement : MonoBehaviour {
 	{
 		posOrigin = transform.position;
 		
-		Vector3 direction = _next[0].transform.position - posOrigin;
-		// Atan of x over y gives the tilt from vertical in radians, converted to degrees and
-		// negated below.
-		float angle = Mathf.Atan(direction.x / direction.y);
-		// Atan covers only half a turn, so a target above needs 180 more degrees. A target
-		// straight above gives angle 0 and z plus 180.
-		if(_next[0].transform.position.y > transform.position.y)
-		{
-			transform.eulerAngles = new Vector3 (0,0,Mathf.Round(transform.eulerAngles.z + -(angle * 180 / Mathf.PI) + 180));
-		}else{
-			transform.eulerAngles = new Vector3 (0,0,Mathf.Round(transform.eulerAngles.z + -(angle * 180 / Mathf.PI)));
-		}
-
 		if (_next != null && _next.Length > 0)
 		{
+			Vector3 direction = _next[0].transform.position - posOrigin;
+			// Atan of x over y gives the tilt from vertical in radians, converted to degrees and
+			// negated below.
+			float angle = Mathf.Atan(direction.x / direction.y);
+			// Atan covers only half a turn, so a target above needs 180 more degrees. A target
+			// straight above gives angle 0 and z plus 180.
+			if(_next[0].transform.position.y > transform.position.y)
+			{
+				transform.eulerAngles = new Vector3 (0,0,Mathf.Round(transform.eulerAngles.z + -(angle * 180 / Mathf.PI) + 180));
+			}else{
+				transform.eulerAngles = new Vector3 (0,0,Mathf.Round(transform.eulerAngles.z + -(angle * 180 / Mathf.PI)));
+			}
+
 			while(true)
 			{
 				// Each leg starts where the previous ended. After the last leg the comet jumps

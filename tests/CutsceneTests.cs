@@ -140,7 +140,7 @@ public class CutsceneTests : SceneTest
             if (st == 9) Near(4, cam);
             if (st == 10) Equal(Vector3.zero, cam.transform.position);
             if (st == 16) { Equal(0, Alpha(c)); Near(8, c); }
-            if (st == 24) { Equal(2, d.transform.localScale.x, 3); Near(9, d); }
+            if (st == 24) { Equal(2, d.transform.localScale.x, 3); Near(9, d); Equal(1, Veil(s)); }
             if (st == 33) { True(light.activeSelf); Near(-4, cam); }
         });
         Equal(Enumerable.Range(0, 35), at.Keys);
@@ -170,10 +170,9 @@ public class CutsceneTests : SceneTest
         Equal(2, cc.GetGeneralState());
         GameObject done = At(0);
         done.transform.localScale = new Vector3(2, 2, 1);
+        cc.InitializeSpriteMovement(new[] { grows, done }, new[] { At(0.2f), At(0.2f) }, 1, null, true, false, false);
         cc.InitializeResize(new[] { grows, done }, 2, 1);
-        Frames(10);
-        Equal(2, cc.GetGeneralState());
-        Seconds(1);
+        Seconds(2);
         Equal(3, cc.GetGeneralState());
         Equal(2, grows.transform.localScale.x);
     }
@@ -228,17 +227,18 @@ public class CutsceneTests : SceneTest
         f._scene3zoomPoint = new[] { At(10), At(12), At(14) }; f._scene3durationZoom = new[] { 1f, 2f, 3f };
         f._scene4zoomPoint = At(-6); f._scene4durationZoom = 2;
         f._scene5Sprites = new[] { people };
-        var at = Play(2600, st =>
+        var at = Play(2900, st =>
         {
             if (st == 2) Near(2, cam);
             if (st == 3) { Equal(Vector3.zero, cam.transform.position); Same(f._backgrounds[1], Shown(f._backgroundPlane)); Equal(1, Veil(f)); }
-            if (st == 10) { Equal(2, sp.transform.localScale.x, 3); Near(3, sp); False(Rend(sp).enabled); }
+            if (st == 10) { Equal(2, sp.transform.localScale.x, 3); Near(3, sp); False(Rend(sp).enabled); Equal(1, Veil(f)); }
             if (st == 13) { True(light.activeSelf); Near(-3, cam); }
             if (st == 15) False(light.activeSelf);
             if (st == 26) True(Rend(people).enabled);
         });
         Equal(Enumerable.Range(0, 29), at.Keys);
         Took(5, at[4], at[5]);
+        Took(5, at[11], at[12]);
         Took(1.5f * Mathf.PI, at[13], at[14]);
         Took(5, at[27], at[28]);
         True(Veil(f) <= 0.01f);

@@ -39,6 +39,8 @@ public class EffectTests : SceneTest
         Assert.Equal(1, text.color.a);
         Host.Seconds(1);
         Assert.InRange(text.color.a, 0.4f, 0.6f);
+        Host.Seconds(1);
+        Assert.Equal(0, text.color.a);
         text.SendMessage("OnBecameInvisible");
         Assert.Equal("", text.text);
         Assert.Empty(Host.Errors);
@@ -154,7 +156,10 @@ public class EffectTests : SceneTest
         GameObject rising = Make("Rising", typeof(CometMovement));
         rising.GetComponent<CometMovement>()._next = new[] { Make("Up") };
         rising.GetComponent<CometMovement>()._next[0].transform.position = new Vector3(3, 4, 0);
+        Make("Lost", typeof(CometMovement)).GetComponent<CometMovement>()._next = new GameObject[0];
         Host.Frame();
+        Assert.Equal(new[] { "Please, add EmptyGameObject to Element inside the Size." }, Host.Logs);
+        Assert.Empty(Host.Errors);
         Assert.Equal(37, comet.transform.eulerAngles.z);
         Assert.Equal(143, rising.transform.eulerAngles.z);
         comet.SendMessage("OnTriggerEnter2D", rock.GetComponent<Collider2D>());
