@@ -1,6 +1,6 @@
 // Stand-in host: plays the part of the Unity engine for the game's scripts under .NET. A caller
 // (the example, the tests) lays out objects as a scene would, registers what each scene name lays
-// out, sets touches, keys and screen size, and runs frames. Not Unity: no rendering, no physics
+// out, sets touches and keys, and runs frames on a 1920x1080 screen. Not Unity: no rendering, no physics
 // simulation, no asset loading.
 using System;
 using System.Collections;
@@ -44,7 +44,7 @@ namespace StandIn
         static double fixedTime;
         internal static Touch[] touches = new Touch[0];
         internal static bool key;
-        internal static int screenWidth = 1920, screenHeight = 1080;
+        internal const int screenWidth = 1920, screenHeight = 1080;
 
         class Invocation { public MonoBehaviour target; public string method; public double due; public float repeat; }
         class Routine { public MonoBehaviour owner; public IEnumerator body; public Coroutine handle; public int frame; public double time; public Coroutine inner; }
@@ -59,7 +59,7 @@ namespace StandIn
             Labels.Clear(); Urls.Clear(); Logs.Clear(); Errors.Clear();
             sceneToLoad = null; loading = null; laying = true; fixedTime = 0;
             FrameCount = 0; SceneName = "";
-            touches = new Touch[0]; key = false; screenWidth = 1920; screenHeight = 1080;
+            touches = new Touch[0]; key = false;
             Time.timeAsDouble = 0; Time.deltaTime = 0; Time.realtimeSinceStartup = 0; Time.timeScale = 1;
             PlayerPrefs.DeleteAll();
             GUI.skin = new GUISkin(); GUI.color = Color.white;
@@ -92,8 +92,6 @@ namespace StandIn
 
         /// <summary>Whether a key is down in the next frame.</summary>
         public static void Key(bool down) => key = down;
-
-        public static void SetScreen(int width, int height) { screenWidth = width; screenHeight = height; }
 
         /// <summary>The active objects of the scene, in the order they were made.</summary>
         public static List<GameObject> Scene() => objects.FindAll(go => !go.destroyed && !go.inPrefab && go.activeInHierarchy);
