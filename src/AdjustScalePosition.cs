@@ -18,12 +18,10 @@ public class AdjustScalePosition : MonoBehaviour
 		int heightScreen = Screen.height;
 		int widthScreen = Screen.width;
 
-		// Integer division truncates the ratios, e.g. 1920x1080 gives 1. A texture taller than
-		// wide gives 0, and so a zero-width bar.
-		int ratioScreen = widthScreen / heightScreen;
-		int ratioGUITexture = widthGUITexture / heightGUITexture; 
-		int barHeight;
-		int barWidth;
+		float ratioScreen = (float)widthScreen / heightScreen;
+		float ratioGUITexture = (float)widthGUITexture / heightGUITexture; 
+		float barHeight;
+		float barWidth;
 		if(ratioGUITexture <= ratioScreen){
 			barHeight = heightScreen;
 			barWidth = heightScreen*ratioGUITexture;

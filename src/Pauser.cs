@@ -151,9 +151,9 @@ public class Pauser : TouchLogicV2 {
 		// image, 6 change control, 7 back.
 		int[] imgHeights = new int[8];
 		int[] imgWidths = new int[8];
-		int[] aspects = new int[8];
-		int[] texHeights = new int[8];
-		int[] texWidths = new int[8];
+		float[] aspects = new float[8];
+		float[] texHeights = new float[8];
+		float[] texWidths = new float[8];
 
 		// Texture
 		imgHeights[0] = GetComponent<GUITexture>().texture.height;
@@ -189,16 +189,11 @@ public class Pauser : TouchLogicV2 {
 
 		int verticalPixels = Screen.height;
 		int horizontalPixels = Screen.width;
-		// Integer division: a 1920x1080 screen gives 1, not 1.78, so every aspect comparison below
-		// works on truncated whole ratios.
-		int aspect = horizontalPixels/verticalPixels;
+		float aspect = (float)horizontalPixels/verticalPixels;
 
 		// Resolucion del dispositivo
 		for (int i = 0; i < imgHeights.Length; i++) {
-			// Also integer division; a texture narrower than it is tall yields 0, which makes its
-			// width 0 and its height a divide by zero on line 202 only if it takes the else
-			// branch. A zero-height texture throws here.
-			aspects[i] = imgWidths[i]/imgHeights[i];
+			aspects[i] = (float)imgWidths[i]/imgHeights[i];
 
 			// Fit the texture to the screen: if it is no wider than the screen ratio it fills the
 			// height, otherwise it fills the width.
@@ -378,7 +373,8 @@ public class Pauser : TouchLogicV2 {
 				if(exit.GetComponent<GUITexture>().GetScreenRect().Contains(Input.touches[0].position)){
 					exit.GetComponent<GUITexture>().texture = _SalirMenu.button.active.background;
 					_admob.HideBanner();
-					// Loading the menu scene does not reset Time.timeScale, so it stays 0 here.
+					// Loading the menu scene does not reset Time.timeScale, so the game is unpaused first.
+					pauseToggle(false);
 					SceneManager.LoadScene("FullMenu");
 				}
 			}

@@ -56,9 +56,9 @@ public class ScreenMobileControl : TouchLogicV2
 
         int[] texture = new int[2];
         int[] textureTemp = new int[2];
-        int[] calc = new int[2];
-        int[] screenHeight = new int[2];
-        int[] auxScreenWidth = new int[2];
+        float[] calc = new float[2];
+        float[] screenHeight = new float[2];
+        float[] auxScreenWidth = new float[2];
         texture [0] = changeControl.GetComponent<GUITexture>().texture.height;
         textureTemp [0] = changeControl.GetComponent<GUITexture>().texture.width;
         texture [1] = back.GetComponent<GUITexture>().texture.height;
@@ -66,11 +66,11 @@ public class ScreenMobileControl : TouchLogicV2
 
         int currentScreenHeight = Screen.height;
         int currentScreenWidth = Screen.width;
-        // Both ratios use integer division. A 1920x1080 screen gives 1 and a 512x256 texture gives
-        // 2. Since 2 > 1, that texture is fitted to the screen width, 1920 by 960.
-        int currentAspectRatio = ((currentScreenWidth / currentScreenHeight));
+        // A 1920x1080 screen gives 1.78 and a 512x256 texture gives 2. Since 2 > 1.78, that
+        // texture is fitted to the screen width, 1920 by 960.
+        float currentAspectRatio = (((float)currentScreenWidth / currentScreenHeight));
         for (int i = 0; i < texture.Length; i++) {
-            calc [i] = (textureTemp [i] / texture [i]);
+            calc [i] = ((float)textureTemp [i] / texture [i]);
             if (calc [i] <= currentAspectRatio) {
                 screenHeight [i] = currentScreenHeight;
                 auxScreenWidth [i] = (screenHeight [i] * calc[i]);

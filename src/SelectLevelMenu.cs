@@ -19,10 +19,10 @@ public class SelectLevelMenu : MonoBehaviour, ITouchable3D
     public bool disableTouches = false;
 
     /// <summary>
-    /// Drag threshold of 1% of the screen width, read once at construction: 10.8 pixels on a
+    /// Drag threshold of 1% of the screen width, read once at Start: 10.8 pixels on a
     /// 1080-wide screen. It is applied to each axis separately.
     /// </summary>
-    float _maxDistX = Screen.width/100f;
+    float _maxDistX;
     bool _pressed;
 
     // The menu is usable
@@ -33,6 +33,7 @@ public class SelectLevelMenu : MonoBehaviour, ITouchable3D
 	void Start ()
     {
         _slider = Camera.main.GetComponent<Slider2>();
+        _maxDistX = Screen.width/100f;
 	}
 
     public void Activate(bool active)

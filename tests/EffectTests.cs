@@ -232,7 +232,7 @@ public class EffectTests : SceneTest
         var story = Mesh("Quad", new Vector3(10, 2, 0)).AddComponent<PlaneStory>();
         var screen = Add<ResizeToScreen>("Screen");
         ScreenLevelSprite left = Level(ScreenLevelSprite._positions.left), right = Level(ScreenLevelSprite._positions.right), centre = Level(ScreenLevelSprite._positions.center);
-        GUITexture wide = Bar(400, 100), square = Bar(100, 100);
+        GUITexture wide = Bar(400, 100), square = Bar(100, 100), tall = Bar(100, 200);
         Host.Frame();
         Near(new Vector3(1.3333f, 1, 0.75f), plane.transform.localScale);
         Near(new Vector3(13.333f, 7.5f, 1), quad.transform.localScale);
@@ -248,6 +248,7 @@ public class EffectTests : SceneTest
         Near(new Vector3(2.5f, 10, 1), centre.transform.localScale);
         Assert.Equal((1440f, 0f, 384f, 96f), (wide.pixelInset.x, wide.pixelInset.y, wide.pixelInset.width, wide.pixelInset.height));
         Assert.Equal((216f, 216f), (square.pixelInset.width, square.pixelInset.height));
+        Assert.Equal((108f, 216f), (tall.pixelInset.width, tall.pixelInset.height));
         Assert.Empty(Host.Errors);
     }
 

@@ -100,7 +100,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void Job08_ControlScheme_ChangeButtonFlipsSchemeAndPreview()
     {
-        GUISkin option1 = Skin(), option2 = Skin();
+        GUISkin option1 = Skin(300, 200), option2 = Skin();
         Texture2D original = Tex(64, 64), joystickPreview = Tex(64, 64);
         Host.Register("GameControls", () =>
         {
@@ -115,6 +115,7 @@ public class MenuTests : SceneTest
         Material preview = GameObject.Find("Preview").GetComponent<Renderer>().material;
         GUITexture change = GameObject.Find("ChangeControl").GetComponent<GUITexture>();
         Vector2 c = Center(change);
+        Assert.Equal((324f, 216f), (change.pixelInset.width, change.pixelInset.height));
         Assert.Same(joystickPreview, preview.mainTexture);
         Tap(1900, 1000);
         Assert.False(PlayerPrefsX.GetBool("ChangeMobileControl", false));
@@ -389,7 +390,7 @@ public class MenuTests : SceneTest
         jump.pixelInset = new Rect(1700, 50, 150, 150);
         Pauser p = Make("Pause", typeof(GUITexture), typeof(Pauser)).GetComponent<Pauser>();
         GUITexture pauseTexture = p.GetComponent<GUITexture>();
-        Texture2D pauseNormal = Tex(100, 100);
+        Texture2D pauseNormal = Tex(150, 100);
         pauseTexture.texture = pauseNormal;
         p._SeguirJugando = Skin(); p._Controles = Skin(); p._SalirMenu = Skin(); p._WinMenu = Skin();
         p._skinMobileOption1 = Skin(); p._skinMobileOption2 = Skin(); p._skinBack = Skin();
@@ -398,6 +399,7 @@ public class MenuTests : SceneTest
         p._buttonHorizontal = Make("Horizontal"); p._buttonVertical = Make("Vertical"); p._joystickHorizontal = Make("Joystick");
         Host.Frame();
         Assert.True(p._joystickHorizontal.activeSelf && jump.gameObject.activeSelf);
+        Assert.Equal((405f, 270f), (pauseTexture.pixelInset.width, pauseTexture.pixelInset.height));
 
         Tap(960, 1000);
         Assert.Equal(1, Time.timeScale);
@@ -439,6 +441,8 @@ public class MenuTests : SceneTest
         Press("Exit");
         Assert.False(BannerView.Last.IsShown);
         Assert.Equal("FullMenu", Host.SceneName);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(PlayerPrefsX.GetBool("Pause"));
         Assert.Empty(Host.Errors);
     }
 }
