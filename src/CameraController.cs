@@ -229,7 +229,7 @@ public class CameraController : MonoBehaviour {
 
 	void FadeOut(float start, float end, float duration)
 	{
-		if(GetComponent<GUITexture>().color.a - end > 0.01 || GetComponent<GUITexture>().color.a == 0)
+		if(GetComponent<GUITexture>().color.a - end > 0.01 || (GetComponent<GUITexture>().color.a == 0 && Time.time - _startTime < duration))
 		{
 			float timeSinceStarted = Time.time - _startTime;
 			float percentageComplete = Mathf.Clamp(timeSinceStarted / duration, 0, 1);
@@ -471,7 +471,7 @@ public class CameraController : MonoBehaviour {
 			{
 				float scaleX = _resizeSprites[i].transform.localScale.x;
 				float newScaleX = _resizeSprites[i].transform.localScale.y;
-				float newScaleY = _resizeSprites[i].transform.localScale.y;
+				float newScaleY = _resizeSprites[i].transform.localScale.z;
 
 				_resizeSprites[i].transform.localScale = new Vector3(Mathf.Lerp(scaleX, _resizeScale, percentageComplete), Mathf.Lerp(newScaleX, _resizeScale, percentageComplete), newScaleY);
 			}
@@ -506,6 +506,7 @@ public class CameraController : MonoBehaviour {
 	//Camera
 	public void InitializeCameraMovement(GameObject finalPoint, float durationMovement)
 	{
+		_movementState = true;
 		_finalPoint = finalPoint;	
 		_durationMovement = durationMovement;
 	}

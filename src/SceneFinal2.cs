@@ -569,9 +569,9 @@ public class SceneFinal2 : MonoBehaviour
     }
     private void MoveCamera(float duration)
     {
-        // Completion requires an exact match with the target. Lerp reaches it when
-        // percentageComplete clamps to 1, so the pan takes at least `duration` seconds.
-        if (Vector3.Distance(Camera.main.transform.position, _finalPointCamera) > 0.00)
+        // Completion needs the camera within 0.01 of the target, since a float Lerp may miss it
+        // by a rounding step; the pan takes about `duration` seconds and then snaps.
+        if (Vector3.Distance(Camera.main.transform.position, _finalPointCamera) > 0.01)
         {
             // Start the move camera
             float timeSinceStarted = Time.time - _startTime;
@@ -618,10 +618,10 @@ public class SceneFinal2 : MonoBehaviour
     // Move at the same time that zoom camera
     private void MoveZoomCamera(float duration)
     {
-        // This loop stops as soon as the size reaches 1 or the position matches
+        // This loop stops as soon as the size reaches 1 or the position comes within 0.01 of
         // _finalPointCamera2. Then both snap to their targets. If _finalSize is below or equal to
         // 1, the zoom may stop early.
-        if (Camera.main.orthographicSize > 1.0f && Vector3.Distance(Camera.main.transform.position, _finalPointCamera2) > 0.0f)
+        if (Camera.main.orthographicSize > 1.0f && Vector3.Distance(Camera.main.transform.position, _finalPointCamera2) > 0.01f)
         {
 
             // Start the move camera

@@ -175,6 +175,17 @@ public class CutsceneTests : SceneTest
         Seconds(2);
         Equal(3, cc.GetGeneralState());
         Equal(2, grows.transform.localScale.x);
+        cc.InitializeCameraMovement(At(3), 1);
+        Seconds(1.5f);
+        Equal(4, cc.GetGeneralState());
+        Near(3, cc.gameObject);
+        cc.InitializeFadeCamera(true, false, 0.05f);
+        Frames(5);
+        Equal(5, cc.GetGeneralState());
+        cc.InitializeFadeCamera(false, true, 0.05f);
+        Frames(5);
+        Equal(6, cc.GetGeneralState());
+        Equal(0, Veil(cc));
     }
 
     [Fact]
@@ -184,7 +195,8 @@ public class CutsceneTests : SceneTest
         f._backgroundPlanes = new[] { At(0), At(0), At(0), At(0, true, 0) };
         f._backgroundPlane = At(0); f._directLight = At(0); f._backgrounds = Texs(3); f._backgrounds2 = Texs(1); f._sounds = Clips(4);
         f._ekgAnimation = At(0, false); f._Credits = At(0, false); f._LogoComa = At(0, false);
-        f._initialPointCamera = new Vector3(-5, 0); f._finalPointCamera2 = new Vector3(5, 2); f._finalSize = 2;
+        // Pans whose last lerp step misses its target by a rounding step.
+        f._initialPointCamera = new Vector3(-5, 0); f.transform.position = new Vector3(0.1f, 0); f._finalPointCamera2 = new Vector3(-2, 2); f._finalSize = 2;
         GameObject girl = Make("finalScene", typeof(Animator), typeof(AudioSource), typeof(BitSoundsEvents));
         GameObject[] p = f._backgroundPlanes;
         Camera cam = f.GetComponent<Camera>();
