@@ -27,9 +27,9 @@ public class Cannon : MonoBehaviour {
 			if(Mathf.Round(force.y) >=0)
 			{
 			// Cancels gravity while the launch force does not point downward.
-			_other.GetComponent<Rigidbody2D> ().AddForce ((Vector2)(-Physics.gravity));
+			_other.GetComponent<Rigidbody2D> ().AddForce (-Physics2D.gravity * _other.GetComponent<Rigidbody2D> ().gravityScale * _other.GetComponent<Rigidbody2D> ().mass);
 			}
-			_other.GetComponent<Rigidbody2D> ().AddForce(force);
+			_other.GetComponent<Rigidbody2D> ().AddForce(force * Time.deltaTime);
 			Invoke ("DeactivateEffect", 1);
 		}
 	}
@@ -48,9 +48,9 @@ public class Cannon : MonoBehaviour {
 			float angleY = Mathf.Sin (angle * Mathf.PI / 180);
 			float fuerza = 1f;
 			fuerza = 1.5f;
-			// Uses the entry frame's deltaTime. At 45 degrees, deltaTime 0.02 and scale 1, force ≈
-			// (1273, 42.4).
-			force = new Vector2 (angleX * Time.deltaTime * 60000 * fuerza * _scale, angleY * Time.deltaTime * 2000 * fuerza * _scale);
+			// A force per second, which Update scales by each frame's deltaTime. At 45 degrees and
+			// scale 1, force ≈ (63640, 2121), or (1273, 42.4) in a 0.02 s frame.
+			force = new Vector2 (angleX * 60000 * fuerza * _scale, angleY * 2000 * fuerza * _scale);
 		
 			this._other = other;
 			float speed = PlayerPrefs.GetFloat ("PlayerSpeed");
@@ -61,6 +61,7 @@ public class Cannon : MonoBehaviour {
 			this.move = speed * _other.GetComponent<PlayerController> ()._moveHor * -1;
 			this.move *= Time.deltaTime;
 			_other.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
+			CancelInvoke ("DeactivateEffect");
 			flag = true;
 		} 
 		else 
@@ -104,12 +105,13 @@ public class Cannon : MonoBehaviour {
 		float angleY = Mathf.Sin (angle * Mathf.PI / 180);
 		
 	
-		 force = new Vector2 (angleX * Time.deltaTime * 30000, angleY * Time.deltaTime* 500 );
+		 force = new Vector2 (angleX * 30000, angleY * 500 );
 		float speed = PlayerPrefs.GetFloat("PlayerSpeed");
 		// Needs _other from an earlier trigger.
 		this.move = speed * _other.GetComponent<PlayerController> ()._moveHor * -1;
 		this.move *= Time.deltaTime;
 		_other.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
+		CancelInvoke ("DeactivateEffect");
 		flag = true;
 		// WaitForSeconds runs on scaled time, so 3×1e-7 seconds at this scale lasts about 3 real
 		// seconds.

@@ -298,8 +298,8 @@ public class PlayerController : MonoBehaviour
             }else
             {
                 _moveVer = 0;
-                // Zero gravity marks a bubble that just ended. Without reversed gravity the saved
-                // value is forced positive, since it may have been saved while reversed.
+                // Zero gravity marks a bubble that just ended. The saved value is given the sign
+                // of the current gravity, since it may have been saved before a switch.
                 if(myBody.gravityScale == 0)
                 {
                     if(!_gravityReverse)
@@ -308,6 +308,10 @@ public class PlayerController : MonoBehaviour
                         {
                             _gravityBubble *= -1;
                         }
+                    }
+                    else if(Mathf.Sign(_gravityBubble) == 1)
+                    {
+                        _gravityBubble *= -1;
                     }
 
                     myBody.gravityScale = _gravityBubble;
@@ -353,13 +357,13 @@ public class PlayerController : MonoBehaviour
     {
         if(!finalAnimation)
         {
-            // Input is ignored during a wall jump, so _moveHor keeps its last value until the jump
+            // Input is kept during a wall jump, but FixedUpdate leaves it unused until the jump
             // ends.
+            _moveHor = horizontal_input;  
             if(_wallJump)
             {
                 return;
             }
-            _moveHor = horizontal_input;  
         }
     }
 

@@ -44,9 +44,8 @@ public class PowerJump : MonoBehaviour {
 				gameObject.GetComponent<Renderer> ().enabled = false;
 				// Example: jump 10 with _addJumpForce 0.5 gives 15.
 				PlayerPrefs.SetFloat ("PlayerJump", _oldJumpForce * (1 + _addJumpForce));
-				// Wall jump adds 1 + _addJumpForce to each axis instead of multiplying: (3,4)
-				// becomes (4.5,5.5).
-				PlayerPrefsX.SetVector2 ("PlayerJumpWall", new Vector2 (_oldJumpFromWall.x + (1 + _addJumpForce), _oldJumpFromWall.y + (1 + _addJumpForce)));
+				// The wall jump is scaled the same way: (3,4) becomes (4.5,6).
+				PlayerPrefsX.SetVector2 ("PlayerJumpWall", _oldJumpFromWall * (1 + _addJumpForce));
 				Invoke ("ResetValue", time);
 			}
 		}
@@ -93,7 +92,7 @@ public class PowerJump : MonoBehaviour {
 		GetComponent<Collider2D> ().enabled = false;
 		gameObject.GetComponent<Renderer> ().enabled = false;
 		PlayerPrefs.SetFloat ("PlayerJump", _oldJumpForce * (1 + _addJumpForce));
-		PlayerPrefsX.SetVector2 ("PlayerJumpWall", new Vector2 (_oldJumpFromWall.x + (1 + _addJumpForce), _oldJumpFromWall.y + (1 + _addJumpForce)));
+		PlayerPrefsX.SetVector2 ("PlayerJumpWall", _oldJumpFromWall * (1 + _addJumpForce));
 		// Near-zero timeScale pauses the game; the scaled wait keeps the pause at about 3 real
 		// seconds.
 		Time.timeScale = 0.0000001f;

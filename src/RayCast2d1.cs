@@ -284,7 +284,7 @@ public class RayCast2d1 : MonoBehaviour {
 					LuzDelantera1.GetComponent<Collider2D>().enabled = false;
 
 					var emission = LuzTrasera1.GetComponent<ParticleSystem>().emission;
-					emission.enabled = true;
+					emission.enabled = false;
 
 					LuzTrasera1.GetComponent<ParticleSystem>().GetComponent<Renderer>().enabled = false;
 				}

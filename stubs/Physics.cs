@@ -7,11 +7,6 @@ using StandIn;
 
 namespace UnityEngine
 {
-    public static class Physics
-    {
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-    }
-
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
@@ -21,6 +16,8 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+
         /// <summary>The first hit from start to end among the enabled colliders of active objects
         /// on the mask's layers; no hit where none is crossed.</summary>
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask)
@@ -136,7 +133,8 @@ namespace UnityEngine
     {
         public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1;
-        public void AddForce(Vector2 force) => velocity += force;
+        public float mass { get; set; } = 1;
+        public void AddForce(Vector2 force) => velocity += force / mass;
     }
 
     public class Collision2D

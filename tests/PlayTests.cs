@@ -148,10 +148,11 @@ public class PlayTests : SceneTest
         Host.Frame();
         Assert.Equal(-1f, Body.velocity.y);
         Assert.True(Anim.GetBool("Wall"));
+        Buttons.OnTouchMoveHor(1);
         Buttons.OnTouchJump(true);
         Assert.Equal(new Vector2(-10, 10), Body.velocity);
         Assert.True(Scale.x < 0);
-        Buttons.OnTouchMoveHor(1);
+        Buttons.OnTouchMoveHor(0);
         Host.Frame();
         Buttons.OnTouchJump(true);
         Assert.Equal(new Vector2(-10, 10), Body.velocity);
@@ -179,6 +180,15 @@ public class PlayTests : SceneTest
         PlayerController._gravityReverse = false;
         Host.Frame();
         Assert.True(t.localScale.y == 1 && Body.gravityScale == 1);
+        PlayerController._bubble = true;
+        Host.Frame();
+        PlayerController._gravityReverse = true;
+        Host.Frame();
+        PlayerController._bubble = false;
+        Host.Frame();
+        Assert.True(t.localScale.y == -1 && Body.gravityScale == -1);
+        PlayerController._gravityReverse = false;
+        Host.Frame();
         Pc.finalAnimation = true;
         Buttons.OnTouchMoveHor(-1);
         Host.Frames(3);
@@ -443,7 +453,7 @@ public class PlayTests : SceneTest
         Assert.Equal(13f, Pref("PlayerJump"));
         jump.RealizeEffect();
         Assert.True(Time.timeScale < 1e-6f);
-        Assert.Equal(new Vector2(11.5f, 11.5f), PlayerPrefsX.GetVector2("PlayerJumpWall"));
+        Assert.Equal(new Vector2(15, 15), PlayerPrefsX.GetVector2("PlayerJumpWall"));
         Host.Seconds(2.9f);
         Assert.True(Time.timeScale < 1e-6f);
         Host.Seconds(0.2f);
