@@ -360,10 +360,6 @@ public class PlayerController : MonoBehaviour
             // Input is kept during a wall jump, but FixedUpdate leaves it unused until the jump
             // ends.
             _moveHor = horizontal_input;  
-            if(_wallJump)
-            {
-                return;
-            }
         }
     }
 
