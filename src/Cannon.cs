@@ -23,7 +23,7 @@ public class Cannon : MonoBehaviour {
 		// While active, the cannon pushes the player every frame and schedules DeactivateEffect
 		// one second later.
 		if (_other && flag) {
-			_other.transform.Translate (move,0,0);
+			_other.transform.Translate (move * Time.deltaTime,0,0);
 			if(Mathf.Round(force.y) >=0)
 			{
 			// Cancels gravity while the launch force does not point downward.
@@ -57,9 +57,9 @@ public class Cannon : MonoBehaviour {
 		
 
 
-			// Drifts the player opposite to their horizontal input.
+			// Drifts the player opposite to their horizontal input, per second; Update scales it by
+			// each frame's deltaTime.
 			this.move = speed * _other.GetComponent<PlayerController> ()._moveHor * -1;
-			this.move *= Time.deltaTime;
 			_other.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 			CancelInvoke ("DeactivateEffect");
 			flag = true;
@@ -109,7 +109,6 @@ public class Cannon : MonoBehaviour {
 		float speed = PlayerPrefs.GetFloat("PlayerSpeed");
 		// Needs _other from an earlier trigger.
 		this.move = speed * _other.GetComponent<PlayerController> ()._moveHor * -1;
-		this.move *= Time.deltaTime;
 		_other.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 		CancelInvoke ("DeactivateEffect");
 		flag = true;
