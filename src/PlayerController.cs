@@ -103,7 +103,7 @@ public class PlayerController : MonoBehaviour
         if(_moveHor != 0)
         {        
             move = horMove * _moveHor;
-            move *= (float)Time.deltaTime;
+            move *= Time.deltaTime;
         }
 
         if(!finalAnimation)
@@ -155,7 +155,7 @@ public class PlayerController : MonoBehaviour
                             // Real time ignores timeScale. Started at 12.0 s with _slidingTime 1,
                             // sliding stops at 13.0 s and stays off until the player is grounded
                             // or wall-jumps.
-                            _maxSlideTime = (float)Time.realtimeSinceStartup + _slidingTime;
+                            _maxSlideTime = Time.realtimeSinceStartup + _slidingTime;
                             _startSlideTimer = true;
                         }else if(Time.realtimeSinceStartup >= _maxSlideTime)
                         {

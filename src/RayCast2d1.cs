@@ -80,11 +80,11 @@ public class RayCast2d1 : MonoBehaviour {
 		}		
 
 		if (front) {
-			LuzDelantera1 = (GameObject)GameObject.Instantiate (LuzDelantera, this.transform.position, Quaternion.identity);
+			LuzDelantera1 = GameObject.Instantiate (LuzDelantera, this.transform.position, Quaternion.identity);
 		}
 
 		if (back) {
-			LuzTrasera1 = (GameObject)GameObject.Instantiate (LuzTrasera, this.transform.position, Quaternion.identity);
+			LuzTrasera1 = GameObject.Instantiate (LuzTrasera, this.transform.position, Quaternion.identity);
 		}
 
 		lightMesh.transform.position = new Vector3 (0, 0, lightMesh.transform.position.z);

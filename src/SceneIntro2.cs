@@ -32,7 +32,7 @@ public class SceneIntro2 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		_startTime = Time.time;
-		Rect position = new Rect(0.0f, 0.0f, (float)Screen.width, (float)Screen.height);
+		Rect position = new Rect(0.0f, 0.0f, Screen.width, Screen.height);
 		GetComponent<GUITexture>().pixelInset = position;
 		GetComponent<GUITexture>().color = new Color(0, 0, 0, 0);
 	}
@@ -146,14 +146,14 @@ public class SceneIntro2 : MonoBehaviour {
 		case 21:
 			PlayAudio(1);
 			// Brings the music muted in case 14 back, at three quarters.
-			Camera.main.GetComponent<AudioSource>().volume = (float)0.75;
+			Camera.main.GetComponent<AudioSource>().volume = 0.75f;
 			break;
 		case 22:
 			// Moves to 23 now and to 24 after three seconds.
 			ChangeStateInvoke(3);
 			break;
 		case 24:
-			GetComponent<AudioSource>().volume = (float)0.2;
+			GetComponent<AudioSource>().volume = 0.2f;
 			PlayAudio(2);
 			break;		
 		case 25:

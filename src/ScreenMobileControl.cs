@@ -84,8 +84,8 @@ public class ScreenMobileControl : TouchLogicV2
         // Each button is 20% of its fitted size and sits 10% of the height up. At 1920 wide a slot
         // is 384 and the centred slot starts at 768, so this goes at 384 and Back at 1152, leaving
         // the centre empty.
-        changeControl.GetComponent<GUITexture>().pixelInset = (new Rect(((float)currentScreenWidth - ((float)auxScreenWidth [0]) * 0.2f) * 0.5f - (float)auxScreenWidth [0] * 0.2f, (float)currentScreenHeight * 0.1f, ((float)auxScreenWidth [0]) * 0.2f, ((float)screenHeight [0]) * 0.2f));
-        back.GetComponent<GUITexture>().pixelInset = (new Rect(((float)currentScreenWidth - ((float)auxScreenWidth [1]) * 0.2f) * 0.5f + (float)auxScreenWidth [1] * 0.2f, (float)currentScreenHeight * 0.1f, ((float)auxScreenWidth [1]) * 0.2f, ((float)screenHeight [1]) * 0.2f));
+        changeControl.GetComponent<GUITexture>().pixelInset = (new Rect((currentScreenWidth - auxScreenWidth [0] * 0.2f) * 0.5f - auxScreenWidth [0] * 0.2f, currentScreenHeight * 0.1f, auxScreenWidth [0] * 0.2f, screenHeight [0] * 0.2f));
+        back.GetComponent<GUITexture>().pixelInset = (new Rect((currentScreenWidth - auxScreenWidth [1] * 0.2f) * 0.5f + auxScreenWidth [1] * 0.2f, currentScreenHeight * 0.1f, auxScreenWidth [1] * 0.2f, screenHeight [1] * 0.2f));
 
     }
 

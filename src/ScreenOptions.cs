@@ -82,7 +82,7 @@ public class ScreenOptions : TouchLogicV2 {
                 auxScreenWidth [i] = (screenHeight [i] * calc[i]);
             } else {
                 auxScreenWidth [i] = currentScreenWidth;
-                screenHeight [i] = (int)(auxScreenWidth [i] / calc[i]);
+                screenHeight [i] = auxScreenWidth [i] / calc[i];
             }
         }
 

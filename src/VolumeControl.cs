@@ -53,7 +53,7 @@ public class VolumeControl : MonoBehaviour {
         {
             if (_currentDistance < i * _step && check)
             {
-                volume = ((float)_numberOfSteps - i )/ ((float)_numberOfSteps);
+                volume = ((float)_numberOfSteps - i )/ _numberOfSteps;
                 check = false;
             }
         }
