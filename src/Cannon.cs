@@ -5,7 +5,7 @@ public class Cannon : MonoBehaviour {
 
 	GameObject audioLight;
 	Collider2D _other;
-	bool flag = false;
+	bool pushing = false;
 	Vector2 force;
 	public float maxVelocityX;
 	float move;
@@ -22,7 +22,7 @@ public class Cannon : MonoBehaviour {
 	void Update () {
 		// While active, the cannon pushes the player every frame and schedules DeactivateEffect
 		// one second later.
-		if (_other && flag) {
+		if (_other && pushing) {
 			_other.transform.Translate (move * Time.deltaTime,0,0);
 			if(Mathf.Round(force.y) >=0)
 			{
@@ -46,8 +46,7 @@ public class Cannon : MonoBehaviour {
 			float angle = Mathf.RoundToInt (transform.eulerAngles.z);
 			float angleX = Mathf.Cos (angle * Mathf.PI / 180);
 			float angleY = Mathf.Sin (angle * Mathf.PI / 180);
-			float fuerza = 1f;
-			fuerza = 1.5f;
+			float fuerza = 1.5f;
 			// A force per second, which Update scales by each frame's deltaTime. At 45 degrees and
 			// scale 1, force ≈ (63640, 2121), or (1273, 42.4) in a 0.02 s frame.
 			force = new Vector2 (angleX * 60000 * fuerza * _scale, angleY * 2000 * fuerza * _scale);
@@ -62,7 +61,7 @@ public class Cannon : MonoBehaviour {
 			this.move = speed * _other.GetComponent<PlayerController> ()._moveHor * -1;
 			_other.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 			CancelInvoke ("DeactivateEffect");
-			flag = true;
+			pushing = true;
 		} 
 		else 
 		{
@@ -73,7 +72,7 @@ public class Cannon : MonoBehaviour {
 
 	void DeactivateEffect()
 	{
-		flag = false;
+		pushing = false;
 	}
 
 	public void RealizeEffect()
@@ -111,7 +110,7 @@ public class Cannon : MonoBehaviour {
 		this.move = speed * _other.GetComponent<PlayerController> ()._moveHor * -1;
 		_other.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 		CancelInvoke ("DeactivateEffect");
-		flag = true;
+		pushing = true;
 		// WaitForSeconds runs on scaled time, so 3×1e-7 seconds at this scale lasts about 3 real
 		// seconds.
 		Time.timeScale = 0.0000001f;

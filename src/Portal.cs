@@ -25,9 +25,9 @@ public class Portal : MonoBehaviour
         {
             // When FirstTimePortal is set, the player is only remembered here and RealizeEffect
             // moves it later.
-            bool value = PlayerPrefsX.GetBool("FirstTimePortal",false);
+            bool firstTime = PlayerPrefsX.GetBool("FirstTimePortal",false);
 
-            if(!value)
+            if(!firstTime)
             {
                 other.transform.position = _exitPortal.transform.position;
                 PlayAudio();

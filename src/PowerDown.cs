@@ -27,14 +27,14 @@ public class PowerDown : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D other){
 		if (state && other.CompareTag ("Player")) {
-			bool flag = false;
+			bool firstTime = false;
 			if(UpToDown){
-				flag = PlayerPrefsX.GetBool("FirstTimePowerUpLightSpeed");
+				firstTime = PlayerPrefsX.GetBool("FirstTimePowerUpLightSpeed");
 			}
 			else{
-				flag = PlayerPrefsX.GetBool("FirstTimePowerUpLightSpeedUp");
+				firstTime = PlayerPrefsX.GetBool("FirstTimePowerUpLightSpeedUp");
 			}
-			if(flag == false){	
+			if(firstTime == false){	
 				_lightSpeedCheck = !_lightSpeedCheck;
 				PlayAudio();
 				PlayerPrefsX.SetBool ("lightSpeedActivePowerDown", true);

@@ -18,8 +18,8 @@ public class PowerDownDissapearLight : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.CompareTag ("Player") && state) {
-			bool flag = PlayerPrefsX.GetBool("FirstTimePowerDownDissapearLight");
-			if(flag == false){
+			bool firstTime = PlayerPrefsX.GetBool("FirstTimePowerDownDissapearLight");
+			if(firstTime == false){
 				PlayAudio();
 				PlayerPrefsX.SetBool ("DissapearLight", true);		
 				// state is false until ReturnDissapearValue, so the pickup cannot retrigger while

@@ -30,8 +30,8 @@ public class PowerJump : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other){
 
 		if (other.CompareTag ("Player")) {
-			bool flag = PlayerPrefsX.GetBool("FirstTimePowerUpJump");
-			if(flag == false){
+			bool firstTime = PlayerPrefsX.GetBool("FirstTimePowerUpJump");
+			if(firstTime == false){
 				// Shared across all jump pickups; the toggle makes a second overlapping pickup
 				// clear the flag, so its ResetValue skips the restore.
 				if (!_jumpPowerCheck) {

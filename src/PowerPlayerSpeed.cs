@@ -29,8 +29,8 @@ public class PowerPlayerSpeed : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other){
 		
 		if (other.CompareTag ("Player")) {
-			bool flag = PlayerPrefsX.GetBool("FirstTimePowerUpPlayerSpeed");
-			if(flag == false){
+			bool firstTime = PlayerPrefsX.GetBool("FirstTimePowerUpPlayerSpeed");
+			if(firstTime == false){
 				// Shared across all speed pickups; toggling rather than setting lets overlapping
 				// pickups cancel one restore.
 				if (!_speedPowerCheck) {
@@ -43,7 +43,7 @@ public class PowerPlayerSpeed : MonoBehaviour {
 				gameObject.GetComponent<Renderer> ().enabled = false;
 				// The ramp takes a fifth of the duration, e.g. 1 second of a 5 second boost, up to
 				// 1.5 times base speed.
-				StartCoroutine(aSpeed(_oldSpeed,_oldSpeed * (1 + _addSpeed),time * 0.2f));
+				StartCoroutine(RampSpeed(_oldSpeed,_oldSpeed * (1 + _addSpeed),time * 0.2f));
 				Invoke ("ResetValue", time);
 			}
 		}
@@ -71,7 +71,7 @@ public class PowerPlayerSpeed : MonoBehaviour {
 	/// Lerps PlayerSpeed from start to end over duration seconds of scaled time; zero duration
 	/// jumps straight to end.
 	/// </summary>
-	IEnumerator aSpeed(float start,float end, float duration){ 
+	IEnumerator RampSpeed(float start,float end, float duration){ 
 		float startTime = Time.time;
 		float elapsed;
 		do {
@@ -92,7 +92,7 @@ public class PowerPlayerSpeed : MonoBehaviour {
 		}
 		GetComponent<Collider2D> ().enabled = false;
 		gameObject.GetComponent<Renderer> ().enabled = false;//Hace la animación de que la plataforma se hace invisible
-		StartCoroutine(aSpeed(_oldSpeed,_oldSpeed * (1 + _addSpeed),time * 0.2f));
+		StartCoroutine(RampSpeed(_oldSpeed,_oldSpeed * (1 + _addSpeed),time * 0.2f));
 		// Time.time barely advances while frozen, so the ramp stalls until timeScale is back to 1.
 		Time.timeScale = 0.0000001f;
 		yield return new WaitForSeconds (3f * Time.timeScale);
