@@ -26,9 +26,9 @@ public class RayCast2d1 : MonoBehaviour {
 	float yoffset = -10; 
 	float factor = 0.1f;
 
-	List<Vector3> myListlight = new List<Vector3>();
-	List<Vector2> myList = new List<Vector2>();
-	List<Vector2> myList2 = new List<Vector2>();
+	List<Vector3> lightHits = new List<Vector3>();
+	List<Vector2> upperEdge = new List<Vector2>();
+	List<Vector2> lowerEdge = new List<Vector2>();
 
 	public int numberOfPoints;
 	public float distanteBetweenPoints;
@@ -181,28 +181,28 @@ public class RayCast2d1 : MonoBehaviour {
 
 		for (int i = 0; i < points.Length; i++) {
 		
-			Vector3 rayCastLength = new Vector3(0, raycastLength, 0);
-			RaycastHit2D hit = Physics2D.Linecast(points[i].transform.position, points[i].transform.position+rayCastLength, 1<<LayerMask.NameToLayer("mapa"));
+			Vector3 rayOffset = new Vector3(0, raycastLength, 0);
+			RaycastHit2D hit = Physics2D.Linecast(points[i].transform.position, points[i].transform.position+rayOffset, 1<<LayerMask.NameToLayer("mapa"));
 				// A miss reports a zero point, so a hit exactly at the origin is dropped too.
 				if (hit.point!=new Vector2(0,0)){
-					myListlight.Add(new Vector3(hit.point.x, hit.point.y, 1));
-					myList.Add(new Vector2(hit.point.x, hit.point.y));
+					lightHits.Add(new Vector3(hit.point.x, hit.point.y, 1));
+					upperEdge.Add(new Vector2(hit.point.x, hit.point.y));
 					// The lower edge sits yoffset*factor = -1 below the hit.
-					myList2.Add(new Vector2(hit.point.x + xoffset*factor, hit.point.y + yoffset*factor));
+					lowerEdge.Add(new Vector2(hit.point.x + xoffset*factor, hit.point.y + yoffset*factor));
 
 				}
 				
 		}
-		lineRenderer.SetVertexCount(myList.Count);
+		lineRenderer.SetVertexCount(upperEdge.Count);
 
 		// Twice the hit count: the top edge left to right, then the lower edge reversed, which
 		// closes the outline.
-		Vector3[] vertices = new Vector3[myList.Count*2];
-		Vector2[] vertices2d = new Vector2[myList.Count*2];
+		Vector3[] vertices = new Vector3[upperEdge.Count*2];
+		Vector2[] vertices2d = new Vector2[upperEdge.Count*2];
 		
-			for (int i = 0; i < myList.Count; i++) {
-				vertices2d[i] = myList[i];
-				vertices[i] = myListlight[i];
+			for (int i = 0; i < upperEdge.Count; i++) {
+				vertices2d[i] = upperEdge[i];
+				vertices[i] = lightHits[i];
 				// The line is drawn at mid-band, 0.5 below the hits.
 				lineRenderer.SetPosition(i, vertices[i] + new Vector3(xoffset*factor/2,yoffset*factor/2,0));
 			}
@@ -210,34 +210,34 @@ public class RayCast2d1 : MonoBehaviour {
 			if (front) {
 				// The last hit is the rightmost one. Needs at least one hit; with none the index
 				// is -1.
-				LuzDelantera1.transform.position = vertices[myList.Count - 1] + new Vector3 (xoffset * factor / 2, yoffset * factor / 2, -0.5f);
+				LuzDelantera1.transform.position = vertices[upperEdge.Count - 1] + new Vector3 (xoffset * factor / 2, yoffset * factor / 2, -0.5f);
 			}
 			
 			if (back){
 				LuzTrasera1.transform.position = vertices[0] + new Vector3(xoffset*factor/2,yoffset*factor/2,0);
 			}
 			
-			for (int i = 0; i < myList2.Count; i++) {
-				vertices2d [i + myList2.Count] = myList2 [myList2.Count - i - 1];
+			for (int i = 0; i < lowerEdge.Count; i++) {
+				vertices2d [i + lowerEdge.Count] = lowerEdge [lowerEdge.Count - i - 1];
 			}
 		
 		// Tapers the first 30 vertices downward: vertex 0 drops 0.5 and vertex 15 drops 0.25.
 		// Needs at least 15 hits to fill 30 entries.
-		int tiraLocaCount = 30;
-		float algo1 = 0;
+		int taperCount = 30;
+		float taperDrop = 0;
 
-			for(int i = 0; i < tiraLocaCount; i++){
-				algo1 = (((tiraLocaCount-i)/(float)tiraLocaCount)*(yoffset*factor/2) );
-				vertices2d [i] += new Vector2(0, algo1);				
+			for(int i = 0; i < taperCount; i++){
+				taperDrop = (((taperCount-i)/(float)taperCount)*(yoffset*factor/2) );
+				vertices2d [i] += new Vector2(0, taperDrop);				
 			}
 		
 			 
 			 _polygonCollider.SetPath(0, vertices2d);
 			 
 			// Cleared so the next frame rebuilds from fresh hits.
-			myList.Clear();
-			myList2.Clear();
-			myListlight.Clear();
+			upperEdge.Clear();
+			lowerEdge.Clear();
+			lightHits.Clear();
 		
 		
 		// Desaparecer la luz cuando sea necesario
@@ -357,9 +357,9 @@ public class RayCast2d1 : MonoBehaviour {
 	/// </summary>
 	public bool OutOfLimit(){
 		float posCam = Camera.main.transform.position.x;
-		float posLightFront = LuzTrasera1.transform.position.x;
+		float posLightBack = LuzTrasera1.transform.position.x;
 
-		if (posLightFront - posCam > _distanceToDestroy){
+		if (posLightBack - posCam > _distanceToDestroy){
 			return true;
 		}
 		return false;
