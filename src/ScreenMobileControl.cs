@@ -54,29 +54,29 @@ public class ScreenMobileControl : TouchLogicV2
         back.GetComponent<GUITexture> ().texture = _skinBack.button.normal.background;
         back.transform.parent = gameObject.transform.parent;
 
-        int[] texture = new int[2];
-        int[] textureTemp = new int[2];
-        float[] calc = new float[2];
-        float[] screenHeight = new float[2];
-        float[] auxScreenWidth = new float[2];
-        texture [0] = changeControl.GetComponent<GUITexture>().texture.height;
-        textureTemp [0] = changeControl.GetComponent<GUITexture>().texture.width;
-        texture [1] = back.GetComponent<GUITexture>().texture.height;
-        textureTemp [1] = back.GetComponent<GUITexture>().texture.width;
+        int[] textureHeights = new int[2];
+        int[] textureWidths = new int[2];
+        float[] textureAspects = new float[2];
+        float[] fittedHeights = new float[2];
+        float[] fittedWidths = new float[2];
+        textureHeights [0] = changeControl.GetComponent<GUITexture>().texture.height;
+        textureWidths [0] = changeControl.GetComponent<GUITexture>().texture.width;
+        textureHeights [1] = back.GetComponent<GUITexture>().texture.height;
+        textureWidths [1] = back.GetComponent<GUITexture>().texture.width;
 
         int currentScreenHeight = Screen.height;
         int currentScreenWidth = Screen.width;
         // A 1920x1080 screen gives 1.78 and a 512x256 texture gives 2. Since 2 > 1.78, that
         // texture is fitted to the screen width, 1920 by 960.
         float currentAspectRatio = (((float)currentScreenWidth / currentScreenHeight));
-        for (int i = 0; i < texture.Length; i++) {
-            calc [i] = ((float)textureTemp [i] / texture [i]);
-            if (calc [i] <= currentAspectRatio) {
-                screenHeight [i] = currentScreenHeight;
-                auxScreenWidth [i] = (screenHeight [i] * calc[i]);
+        for (int i = 0; i < textureHeights.Length; i++) {
+            textureAspects [i] = ((float)textureWidths [i] / textureHeights [i]);
+            if (textureAspects [i] <= currentAspectRatio) {
+                fittedHeights [i] = currentScreenHeight;
+                fittedWidths [i] = (fittedHeights [i] * textureAspects[i]);
             } else {
-                auxScreenWidth [i] = currentScreenWidth;
-                screenHeight [i] = (int)(auxScreenWidth [i] / calc[i]);
+                fittedWidths [i] = currentScreenWidth;
+                fittedHeights [i] = (int)(fittedWidths [i] / textureAspects[i]);
             }
         }
 
@@ -84,8 +84,8 @@ public class ScreenMobileControl : TouchLogicV2
         // Each button is 20% of its fitted size and sits 10% of the height up. At 1920 wide a slot
         // is 384 and the centred slot starts at 768, so this goes at 384 and Back at 1152, leaving
         // the centre empty.
-        changeControl.GetComponent<GUITexture>().pixelInset = (new Rect((currentScreenWidth - auxScreenWidth [0] * 0.2f) * 0.5f - auxScreenWidth [0] * 0.2f, currentScreenHeight * 0.1f, auxScreenWidth [0] * 0.2f, screenHeight [0] * 0.2f));
-        back.GetComponent<GUITexture>().pixelInset = (new Rect((currentScreenWidth - auxScreenWidth [1] * 0.2f) * 0.5f + auxScreenWidth [1] * 0.2f, currentScreenHeight * 0.1f, auxScreenWidth [1] * 0.2f, screenHeight [1] * 0.2f));
+        changeControl.GetComponent<GUITexture>().pixelInset = (new Rect((currentScreenWidth - fittedWidths [0] * 0.2f) * 0.5f - fittedWidths [0] * 0.2f, currentScreenHeight * 0.1f, fittedWidths [0] * 0.2f, fittedHeights [0] * 0.2f));
+        back.GetComponent<GUITexture>().pixelInset = (new Rect((currentScreenWidth - fittedWidths [1] * 0.2f) * 0.5f + fittedWidths [1] * 0.2f, currentScreenHeight * 0.1f, fittedWidths [1] * 0.2f, fittedHeights [1] * 0.2f));
 
     }
 

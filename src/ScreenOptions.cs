@@ -58,31 +58,31 @@ public class ScreenOptions : TouchLogicV2 {
         back.AddComponent<GUITexture> ();
         back.GetComponent<GUITexture> ().texture = _skinBack.button.normal.background;
 
-        int[] texture = new int[4];
-        int[] textureTemp = new int[4];
-        int[] calc = new int[4];
-        int[] screenHeight = new int[4];
-        int[] auxScreenWidth = new int[4];
-        texture [0] = controls.GetComponent<GUITexture> ().texture.height;
-        textureTemp [0] = controls.GetComponent<GUITexture> ().texture.width;
-        texture [1] = credits.GetComponent<GUITexture> ().texture.height;
-        textureTemp [1] = credits.GetComponent<GUITexture> ().texture.width;
-        texture [2] = intro.GetComponent<GUITexture> ().texture.height;
-        textureTemp [2] = intro.GetComponent<GUITexture> ().texture.width;
-        texture [3] = back.GetComponent<GUITexture>().texture.height;
-        textureTemp [3] = back.GetComponent<GUITexture>().texture.width;
+        int[] textureHeights = new int[4];
+        int[] textureWidths = new int[4];
+        int[] textureAspects = new int[4];
+        int[] fittedHeights = new int[4];
+        int[] fittedWidths = new int[4];
+        textureHeights [0] = controls.GetComponent<GUITexture> ().texture.height;
+        textureWidths [0] = controls.GetComponent<GUITexture> ().texture.width;
+        textureHeights [1] = credits.GetComponent<GUITexture> ().texture.height;
+        textureWidths [1] = credits.GetComponent<GUITexture> ().texture.width;
+        textureHeights [2] = intro.GetComponent<GUITexture> ().texture.height;
+        textureWidths [2] = intro.GetComponent<GUITexture> ().texture.width;
+        textureHeights [3] = back.GetComponent<GUITexture>().texture.height;
+        textureWidths [3] = back.GetComponent<GUITexture>().texture.width;
 
         int currentScreenHeight = Screen.height;
         int currentScreenWidth = Screen.width;
         int currentAspectRatio = ((currentScreenWidth / currentScreenHeight));
-        for (int i = 0; i < texture.Length; i++) {
-            calc [i] = (textureTemp [i] / texture [i]);
-            if (calc [i] <= currentAspectRatio) {
-                screenHeight [i] = currentScreenHeight;
-                auxScreenWidth [i] = (screenHeight [i] * calc[i]);
+        for (int i = 0; i < textureHeights.Length; i++) {
+            textureAspects [i] = (textureWidths [i] / textureHeights [i]);
+            if (textureAspects [i] <= currentAspectRatio) {
+                fittedHeights [i] = currentScreenHeight;
+                fittedWidths [i] = (fittedHeights [i] * textureAspects[i]);
             } else {
-                auxScreenWidth [i] = currentScreenWidth;
-                screenHeight [i] = auxScreenWidth [i] / calc[i];
+                fittedWidths [i] = currentScreenWidth;
+                fittedHeights [i] = fittedWidths [i] / textureAspects[i];
             }
         }
 
