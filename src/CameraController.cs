@@ -380,9 +380,9 @@ public class CameraController : MonoBehaviour {
 				float green =  _fadeSprites[i].GetComponent<Renderer>().material.color.g;
 				float blue =  _fadeSprites[i].GetComponent<Renderer>().material.color.b;
 				float alpha = 0;
-				Color temporal = new Color(red,green,blue,alpha);
+				Color targetColor = new Color(red,green,blue,alpha);
 				
-				_fadeSprites[i].GetComponent<Renderer>().material.color = Color.Lerp(_initialColorSprites[i], temporal, percentageComplete);
+				_fadeSprites[i].GetComponent<Renderer>().material.color = Color.Lerp(_initialColorSprites[i], targetColor, percentageComplete);
 			}
 			else
 			{
@@ -416,9 +416,9 @@ public class CameraController : MonoBehaviour {
 				float green =  _fadeSprites[i].GetComponent<Renderer>().material.color.g;
 				float blue =  _fadeSprites[i].GetComponent<Renderer>().material.color.b;
 				float alpha = 1;
-				Color temporal = new Color(red, green, blue, alpha);
+				Color targetColor = new Color(red, green, blue, alpha);
 				
-				_fadeSprites[i].GetComponent<Renderer>().material.color = Color.Lerp(_initialColorSprites[i], temporal, percentageComplete);
+				_fadeSprites[i].GetComponent<Renderer>().material.color = Color.Lerp(_initialColorSprites[i], targetColor, percentageComplete);
 				
 			}
 			else
@@ -470,10 +470,10 @@ public class CameraController : MonoBehaviour {
 			if(((_resizeSprites[i].transform.localScale.x < _resizeScale) && _upScale) || ((_resizeSprites[i].transform.localScale.x > _resizeScale) && !_upScale))
 			{
 				float scaleX = _resizeSprites[i].transform.localScale.x;
-				float newScaleX = _resizeSprites[i].transform.localScale.y;
-				float newScaleY = _resizeSprites[i].transform.localScale.z;
+				float scaleY = _resizeSprites[i].transform.localScale.y;
+				float scaleZ = _resizeSprites[i].transform.localScale.z;
 
-				_resizeSprites[i].transform.localScale = new Vector3(Mathf.Lerp(scaleX, _resizeScale, percentageComplete), Mathf.Lerp(newScaleX, _resizeScale, percentageComplete), newScaleY);
+				_resizeSprites[i].transform.localScale = new Vector3(Mathf.Lerp(scaleX, _resizeScale, percentageComplete), Mathf.Lerp(scaleY, _resizeScale, percentageComplete), scaleZ);
 			}
 			else
 			{

@@ -41,8 +41,8 @@ public class SkipIntroGUI : MonoBehaviour {
 	void OnGUI () {
 		if(_activeInputs){
 			// The prompt and skip appear only once the saved flag named by _prefabSkip is true.
-			bool bl=PlayerPrefsX.GetBool(_prefabSkip,false);
-			if(bl){
+			bool skipAllowed=PlayerPrefsX.GetBool(_prefabSkip,false);
+			if(skipAllowed){
 				GUI.skin =skinIntroMesagge;
 				skinIntroMesagge.label.fontSize=Mathf.Min(Screen.width, Screen.height)/ratioTextSize;
 				GUI.color=new Color(255.0f,255.0f,255.0f,alpha);
@@ -53,8 +53,8 @@ public class SkipIntroGUI : MonoBehaviour {
 					// Start scene routes by the "sceneIntro" pref: "Game" goes to Game; any other
 					// value goes to GameMenu once and resets the pref to "Game".
 					if(_startScene){
-						string str=PlayerPrefs.GetString("sceneIntro","Game");
-						if(str=="Game"){
+						string sceneIntro=PlayerPrefs.GetString("sceneIntro","Game");
+						if(sceneIntro=="Game"){
 							// Clearing _activeInputs stops later OnGUI passes from loading again
 							// before the scene change.
 							_activeInputs=false;

@@ -22,7 +22,7 @@ public class UISlider : MonoBehaviour
     private float posXcontainer;
     private bool _stateHoverLight = true;
     private bool _activeHoverLight = true;
-    private bool _disable = true;
+    private bool _selecting = true;
 
     private bool[] _checkBool;
     private Vector3[] _checkVector;
@@ -61,7 +61,7 @@ public class UISlider : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (_disable)
+        if (_selecting)
         {
             VerifyLevelLight();
             GetNearCheckPoint();
@@ -80,11 +80,11 @@ public class UISlider : MonoBehaviour
         float sign = Mathf.Sign(posXactual - posXcontainer);
         float distance = posXactual - posXcontainer;
         //Este float es usado para ampliar el rango cuando se elejan los levels
-        float _constant = 130;
+        float rangeMargin = 130;
 
         for (int i = 0; i < totalImg; i++)
         {
-            if (sign < 0 && (260) * i - _constant < -1 * distance && -1 * distance < 260 * (i + 1) - _constant)
+            if (sign < 0 && (260) * i - rangeMargin < -1 * distance && -1 * distance < 260 * (i + 1) - rangeMargin)
             {
                 currenImg = i;
             }
@@ -123,7 +123,7 @@ public class UISlider : MonoBehaviour
     /// </summary>
     void ActiveActualHoverLight()
     {
-        if (_disable)
+        if (_selecting)
         {
             if (_stateHoverLight)
             {
@@ -149,7 +149,7 @@ public class UISlider : MonoBehaviour
     /// </summary>
     public void DisableObject()
     {
-        _disable = false;
+        _selecting = false;
         _activeLightLevel.SetActive(false);
         _activeLightLevelHover.SetActive(false);
         _inactiveLightLevel.SetActive(false);
