@@ -285,9 +285,7 @@ public class PlayerController : MonoBehaviour
                 if(velocity <= -5) { _direction = 1; }
             
             
-                float tmp_x = myBody.velocity.x;
-                float tmp_y = velocity + Time.deltaTime * _direction * 10;
-                myBody.velocity = new Vector2(tmp_x,tmp_y); 
+                myBody.velocity = new Vector2(myBody.velocity.x,velocity + Time.deltaTime * _direction * 10); 
 
                 if(_moveVer != 0)
                 {

@@ -23,9 +23,9 @@ public class PolygonPlayerCollision : MonoBehaviour
     {
         if(coll.gameObject.tag == "Player")
         {
-            bool value = PlayerPrefsX.GetBool("DissapearLight",false);
+            bool lightDisappearing = PlayerPrefsX.GetBool("DissapearLight",false);
 
-           if(value)
+           if(lightDisappearing)
            {
                _collisionChecked = true;
            }

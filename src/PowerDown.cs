@@ -9,14 +9,14 @@ public class PowerDown : MonoBehaviour {
 
 	public float scale;
 	public bool UpToDown;
-	private bool state ;
-	private float value ;
+	private bool available ;
+	private float changedSpeed ;
 	public float invokeTime;
 
 	private GameObject audioLight;
 
 	private void Start(){
-		state = true;
+		available = true;
 	}
 	/// <summary>
 	/// Shared by every PowerDown instance; each trigger, coroutine and reset flips it, so its
@@ -26,7 +26,7 @@ public class PowerDown : MonoBehaviour {
 	private void Update(){
 	}
 	void OnTriggerEnter2D(Collider2D other){
-		if (state && other.CompareTag ("Player")) {
+		if (available && other.CompareTag ("Player")) {
 			bool firstTime = false;
 			if(UpToDown){
 				firstTime = PlayerPrefsX.GetBool("FirstTimePowerUpLightSpeed");
@@ -40,11 +40,11 @@ public class PowerDown : MonoBehaviour {
 				PlayerPrefsX.SetBool ("lightSpeedActivePowerDown", true);
 				float speed = PlayerPrefs.GetFloat ("lightSpeed");
 				// Example: lightSpeed 4 with scale 2 stores 2; scale 0 gives infinity or NaN.
-				value = speed / scale;
-				PlayerPrefs.SetFloat ("lightSpeedChaged", value);
+				changedSpeed = speed / scale;
+				PlayerPrefs.SetFloat ("lightSpeedChaged", changedSpeed);
 				PlayerPrefsX.SetBool ("UpToDown", UpToDown);
-				state = false;
-				// state stays false until ReturnOldSpeed runs, so the pickup fires at most once
+				available = false;
+				// available stays false until ReturnOldSpeed runs, so the pickup fires at most once
 				// per invokeTime.
 				Invoke ("ReturnOldSpeed", invokeTime);
 				GetComponent<SpriteRenderer> ().GetComponent<Renderer> ().enabled = false;
@@ -55,17 +55,17 @@ public class PowerDown : MonoBehaviour {
 	}
 	void ReturnOldSpeed(){
 		if (_lightSpeedCheck) {
-			// value * scale gives back the speed read at pickup time, e.g. 2 * 2 = 4.
-			PlayerPrefs.SetFloat ("lightSpeedChaged", value * scale);
+			// changedSpeed * scale gives back the speed read at pickup time, e.g. 2 * 2 = 4.
+			PlayerPrefs.SetFloat ("lightSpeedChaged", changedSpeed * scale);
 			PlayerPrefsX.SetBool ("lightSpeedActivePowerDown", false);
 			PlayerPrefsX.SetBool ("UpToDown", !UpToDown);
-			state = true;
+			available = true;
 			GetComponent<SpriteRenderer> ().GetComponent<Renderer> ().enabled = true;
 			// About 1.5 seconds later lightSpeed is set back to lightSpeedDefault if the shared
 			// flag is still set.
 			Invoke ("ForceReturnOldSpeed", 1.5f);
 		} else {
-			state = true;
+			available = true;
 			GetComponent<SpriteRenderer> ().GetComponent<Renderer> ().enabled = true;
 			_lightSpeedCheck = !_lightSpeedCheck;
 		}
@@ -101,10 +101,10 @@ public class PowerDown : MonoBehaviour {
 		_lightSpeedCheck = !_lightSpeedCheck;
 		PlayerPrefsX.SetBool ("lightSpeedActivePowerDown", true);
 		float speed = PlayerPrefs.GetFloat ("lightSpeed");
-		value = speed / scale;
-		PlayerPrefs.SetFloat ("lightSpeedChaged", value);
+		changedSpeed = speed / scale;
+		PlayerPrefs.SetFloat ("lightSpeedChaged", changedSpeed);
 		PlayerPrefsX.SetBool ("UpToDown", UpToDown);
-		state = false;
+		available = false;
 		GetComponent<SpriteRenderer> ().GetComponent<Renderer> ().enabled = false;
 		// Near-frozen time; the wait is scaled by the same factor, so it ends after about 3
 		// seconds of real time.

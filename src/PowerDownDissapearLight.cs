@@ -7,31 +7,31 @@ using System.Collections;
 public class PowerDownDissapearLight : MonoBehaviour {
 
 	public float invokeTime;
-	private bool state;
+	private bool available;
 	private GameObject audioLight;
 	
 
 	private void Start(){
-		state = true;
+		available = true;
 	}
 	private void Update(){
 	}
 	void OnTriggerEnter2D(Collider2D other){
-		if (other.CompareTag ("Player") && state) {
+		if (other.CompareTag ("Player") && available) {
 			bool firstTime = PlayerPrefsX.GetBool("FirstTimePowerDownDissapearLight");
 			if(firstTime == false){
 				PlayAudio();
 				PlayerPrefsX.SetBool ("DissapearLight", true);		
-				// state is false until ReturnDissapearValue, so the pickup cannot retrigger while
+				// available is false until ReturnDissapearValue, so the pickup cannot retrigger while
 				// the effect is running.
 				Invoke ("ReturnDissapearValue", invokeTime);
-				state = false;
+				available = false;
 				GetComponent<SpriteRenderer> ().GetComponent<Renderer> ().enabled = false;
 			}
 		}
 	}
 	public void ReturnDissapearValue(){
-		state = true;
+		available = true;
 		PlayerPrefsX.SetBool ("DissapearLight", false);
 		GetComponent<SpriteRenderer> ().GetComponent<Renderer> ().enabled = true;
 	}
@@ -49,7 +49,7 @@ public class PowerDownDissapearLight : MonoBehaviour {
 	private IEnumerator Waiting(){
 		PlayerPrefsX.SetBool ("DissapearLight", true);		
 		Invoke ("ReturnDissapearValue", invokeTime);
-		state = false;
+		available = false;
 		GetComponent<SpriteRenderer> ().GetComponent<Renderer> ().enabled = false;
 		// Time almost stops; waiting 3 * timeScale keeps the pause at about 3 real seconds.
 		Time.timeScale = 0.0000001f;

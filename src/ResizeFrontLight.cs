@@ -6,7 +6,7 @@ public class ResizeFrontLight : MonoBehaviour {
 	float MinScaleX;
 	public float resizeLenght;
 	
-	bool flagResize=true;
+	bool growing=true;
 	// Use this for initialization
 	void Start () {
 		// Pulses between the start scale ±0.5 on x, with y stepping alike. Steps are per frame,
@@ -17,15 +17,15 @@ public class ResizeFrontLight : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (flagResize) {
+		if (growing) {
 			gameObject.transform.localScale += new Vector3(resizeLenght,resizeLenght,0);
 			if (gameObject.transform.localScale.x >= MaxScaleX){
-				flagResize = false;
+				growing = false;
 			}
 		}else{
 			gameObject.transform.localScale += new Vector3(-resizeLenght,-resizeLenght,0);
 			if (gameObject.transform.localScale.x <= MinScaleX){
-				flagResize = true;
+				growing = true;
 			}
 		}
 		

@@ -8,7 +8,7 @@ public class ResizePowerUp : MonoBehaviour {
 	public int _initialFactor;
 	public float resizeLenght;
 	public float _resizeOffset = 0.5f;
-	bool flagResize=true;
+	bool growing=true;
 	// Use this for initialization
 	void Start () {
 		MaxScaleX=gameObject.transform.localScale.x + _resizeOffset;
@@ -24,15 +24,15 @@ public class ResizePowerUp : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (flagResize) {
+		if (growing) {
 			gameObject.transform.localScale += new Vector3(resizeLenght,resizeLenght,0);
 			if (gameObject.transform.localScale.x >= MaxScaleX){
-				flagResize = false;
+				growing = false;
 			}
 		}else{
 			gameObject.transform.localScale += new Vector3(-resizeLenght,-resizeLenght,0);
 			if (gameObject.transform.localScale.x <= MinScaleX){
-				flagResize = true;
+				growing = true;
 			}
 		}
 		

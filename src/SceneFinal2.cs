@@ -49,10 +49,10 @@ public class SceneFinal2 : MonoBehaviour
     void Start()
     {
         _startTime = Time.time;
-        Rect rectTest = new Rect(0.0f, 0.0f, Screen.width, Screen.height);
+        Rect fullScreenRect = new Rect(0.0f, 0.0f, Screen.width, Screen.height);
         // The overlay GUITexture covers the whole screen and starts fully transparent black, so
         // the fades only need to change its alpha.
-        GetComponent<GUITexture>().pixelInset = rectTest;
+        GetComponent<GUITexture>().pixelInset = fullScreenRect;
         GetComponent<GUITexture>().color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
         // This overwrites any inspector value for _finalPointCamera with the camera's starting
         // position. MoveCamera, MoveZoomCamera and case 28 depend on that position.

@@ -61,9 +61,9 @@ public class SceneIntro : MonoBehaviour
     {
         // This reads the state once per frame. Anything a case starts must advance the
         // controller's state, or the intro stops on that case.
-        int i = _cameraController.GetGeneralState();
-        Debug.Log(i);
-        switch (i)
+        int state = _cameraController.GetGeneralState();
+        Debug.Log(state);
+        switch (state)
         {
 
             case 0:
