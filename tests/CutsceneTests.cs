@@ -67,7 +67,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job01_Intro_PlaysItsStatesAndLoadsGame()
+    public void Intro_PlaysItsStatesAndLoadsGame()
     {
         SceneIntro2 s = Intro();
         GameObject[] p = s._backgroundPlanes;
@@ -102,7 +102,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job01_Intro_OtherSceneIntroPrefOpensFullMenuOnce()
+    public void Intro_OtherSceneIntroPrefOpensFullMenuOnce()
     {
         Register("Intro", () => Intro());
         PlayerPrefs.SetString("sceneIntro", "sceneIntro");
@@ -116,7 +116,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job02_LegacyIntro_StepsThroughCameraControllerToGameStart()
+    public void LegacyIntro_StepsThroughCameraControllerToGameStart()
     {
         GameObject cam = Cam(typeof(CameraController), typeof(SceneIntro));
         var s = cam.GetComponent<SceneIntro>();
@@ -153,7 +153,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job02_CameraController_StepOfSeveralSpritesEndsWhenAllHaveArrived()
+    public void CameraController_StepOfSeveralSpritesEndsWhenAllHaveArrived()
     {
         CameraController cc = Cam(typeof(CameraController)).GetComponent<CameraController>();
         GameObject far = At(0), grows = At(0);
@@ -189,7 +189,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job03_Ending_PlaysThroughCreditsAndLogoToFullMenu()
+    public void Ending_PlaysThroughCreditsAndLogoToFullMenu()
     {
         SceneFinal2 f = Cam(typeof(SceneFinal2)).GetComponent<SceneFinal2>();
         f._backgroundPlanes = new[] { At(0), At(0), At(0), At(0, true, 0) };
@@ -224,7 +224,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job04_LegacyEnding_StepsThroughCameraControllerToTheLastFade()
+    public void LegacyEnding_StepsThroughCameraControllerToTheLastFade()
     {
         GameObject cam = Cam(typeof(CameraController), typeof(SceneFinal));
         var f = cam.GetComponent<SceneFinal>();
@@ -260,7 +260,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job05_SkipIntroText_IgnoresTouchesDuringItsDelayThenLoadsGame()
+    public void SkipIntroText_IgnoresTouchesDuringItsDelayThenLoadsGame()
     {
         GameObject shown = At(0, false), hidden = At(0), canvas = Make("Canvas");
         var skip = Make("Skip", typeof(Text), typeof(UITextToSkipIntro)).GetComponent<UITextToSkipIntro>();
@@ -286,7 +286,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job05_SkipIntroText_OtherSceneIntroPrefOpensFullMenuAndResetsIt()
+    public void SkipIntroText_OtherSceneIntroPrefOpensFullMenuAndResetsIt()
     {
         PlayerPrefs.SetString("sceneIntro", "sceneIntro");
         var skip = Make("Skip", typeof(Text), typeof(UITextToSkipIntro)).GetComponent<UITextToSkipIntro>();
@@ -297,7 +297,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job05_SkipIntroGUI_KeyGoesOnOnlyWhileItsPrefIsTrue()
+    public void SkipIntroGUI_KeyGoesOnOnlyWhileItsPrefIsTrue()
     {
         GameObject loading = At(0, false);
         Add<SkipIntroGUI>("skip", g => { g.skinIntroMesagge = Skin(); g.message = "Press a key"; g.NextLevel = "GameMenu"; g._prefabSkip = "introSeen"; g.width1 = 400; g._LoadingPlane = loading; });
@@ -315,7 +315,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job05_SkipIntroGUI_StartSceneWaitsItsDelayThenRoutesBySceneIntro()
+    public void SkipIntroGUI_StartSceneWaitsItsDelayThenRoutesBySceneIntro()
     {
         Register("Start", () => Add<SkipIntroGUI>("skip", g => { g.skinIntroMesagge = Skin(); g._startScene = g._useActivator = true; }));
         PlayerPrefsX.SetBool("skipEnable", true);
@@ -335,7 +335,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job06_BackToOptMnu_KeyGoesOnWhileSkipIsEnabled()
+    public void BackToOptMnu_KeyGoesOnWhileSkipIsEnabled()
     {
         Add<BackToOptMnu>("back", b => { b.skinIntroMesagge = Skin(); b.message = "Press a key"; b.NextLevel = "GameOptions"; b.width1 = 400; });
         PlayerPrefsX.SetBool("skipEnable", false);
@@ -351,7 +351,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job06_SkipInMenu_FirstTouchGoesOnUnlessOneWasHeldAtOpening()
+    public void SkipInMenu_FirstTouchGoesOnUnlessOneWasHeldAtOpening()
     {
         Register("Menu", () => Add<SkipInMenu>("skip", s => { s.skinIntroMesagge = Skin(); s._touchMessage = "Touch to go on"; s.NextLevel = "FullMenu"; }));
         Load("Menu");
@@ -369,7 +369,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job06_SkipToLevel_FlashesThenANewTouchLoadsItsLevel()
+    public void SkipToLevel_FlashesThenANewTouchLoadsItsLevel()
     {
         GameObject go = Make("touch", typeof(Text));
         var skip = go.AddComponent<SkipToLevel>();
@@ -388,7 +388,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job06_SkipIntro_TextFlashesUpAndDown()
+    public void SkipIntro_TextFlashesUpAndDown()
     {
         TextMesh text = Make("skip", typeof(TextMesh), typeof(SkipIntro)).GetComponent<TextMesh>();
         var alphas = new List<float>();
@@ -401,7 +401,7 @@ public class CutsceneTests : SceneTest
     }
 
     [Fact]
-    public void Job06_UITextToActive_FlashesThenTouchSwapsItsLists()
+    public void UITextToActive_FlashesThenTouchSwapsItsLists()
     {
         GameObject level = At(0, false), menu = At(0), both = At(0);
         GameObject go = Make("text", typeof(Text));

@@ -25,7 +25,7 @@ public class EffectTests : SceneTest
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{expected} != {actual}");
 
     [Fact]
-    public void Job16_BackGroundMessage_FadesInAndOutOnlyWhileOnScreen()
+    public void BackGroundMessage_FadesInAndOutOnlyWhileOnScreen()
     {
         TextMesh text = Message(1, Color.white);
         Host.Seconds(1.2f);
@@ -47,7 +47,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_BackGroundMessage_GrowsAndSwingsColourOnlyWhileOnScreen()
+    public void BackGroundMessage_GrowsAndSwingsColourOnlyWhileOnScreen()
     {
         TextMesh grow = Message(2, Color.white), swing = Message(3, new Color(1, 0, 0));
         Host.Frames(10);
@@ -68,7 +68,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_MessageInGame_ShowsItsTextForItsTimeWhileNotPaused()
+    public void MessageInGame_ShowsItsTextForItsTimeWhileNotPaused()
     {
         Add<MessageInGame>("Message", m => { m.text = "Run!"; m.textDuration = 1; });
         Host.Frame();
@@ -87,7 +87,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_EcgBackgroundEffect_PulsesOncePlaneByPlaneThenKeepsOnlyTheLast()
+    public void EcgBackgroundEffect_PulsesOncePlaneByPlaneThenKeepsOnlyTheLast()
     {
         GameObject[] planes = Enumerable.Range(0, 5).Select(i => Make("Ecg" + i)).ToArray();
         Add<EcgBackgroundEffect>("Ecg", e => e._planeEcg = planes);
@@ -109,7 +109,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_LoopingEffects_SpinPulseBobAndRenderEachFrame()
+    public void LoopingEffects_SpinPulseBobAndRenderEachFrame()
     {
         var spin = Add<Rotation>("Spin");
         var light = Add<ResizeFrontLight>("FrontLight", r => r.resizeLenght = 0.25f);
@@ -141,7 +141,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_Comet_FliesItsLegsAndFallsWhenThePlayerTouchesIt()
+    public void Comet_FliesItsLegsAndFallsWhenThePlayerTouchesIt()
     {
         GameObject n0 = Make("n0"), n1 = Make("n1");
         n0.transform.position = new Vector3(3, -4, 0);
@@ -179,7 +179,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_DestroyObject_DestroyAnimationRemovesTheObjectAtFrameEnd()
+    public void DestroyObject_DestroyAnimationRemovesTheObjectAtFrameEnd()
     {
         var blast = Add<DestroyObject>("Blast");
         Make("Spark").transform.SetParent(blast.transform, false);
@@ -192,7 +192,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_ControllerSelector_ActivatesTheMobilePlaneOnly()
+    public void ControllerSelector_ActivatesTheMobilePlaneOnly()
     {
         GameObject desktop = Make("PlaneDesktop"), skip = Make("SkipDesktop"), mobile = Make("PlaneMobile");
         skip.SetActive(false);
@@ -223,7 +223,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job16_ScreenFitting_EachScriptFitsTheCameraView()
+    public void ScreenFitting_EachScriptFitsTheCameraView()
     {
         MainCamera();
         var plane = Mesh("Plane", Vector3.zero).AddComponent<FormatScreen>();
@@ -253,7 +253,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job17_VolumeControl_FollowsThePlayersDistanceOnceThereIsOne()
+    public void VolumeControl_FollowsThePlayersDistanceOnceThereIsOne()
     {
         Add<FindPlayer>("Controls");
         AudioSource sound = Make("Heartbeat", typeof(AudioSource), typeof(VolumeControl)).GetComponent<AudioSource>();
@@ -279,7 +279,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job17_ControlAudioSound_PausesResumesAndResetsTheTaggedSounds()
+    public void ControlAudioSound_PausesResumesAndResetsTheTaggedSounds()
     {
         AudioSource Sound(string name)
         {
@@ -307,7 +307,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job17_BitSoundsEvents_PlaysClipsAndFatherVoiceAndFadesOnRequest()
+    public void BitSoundsEvents_PlaysClipsAndFatherVoiceAndFadesOnRequest()
     {
         AudioSource father = Make("FatherVoice", typeof(AudioSource)).GetComponent<AudioSource>();
         var bits = Add<BitSoundsEvents>("finalScene", b => b._sounds = new[] { new AudioClip { name = "beat" }, new AudioClip { name = "flat" } });
@@ -327,7 +327,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job18_FBScript_InitsOnceAndLogsEachRefusedAnswer()
+    public void FBScript_InitsOnceAndLogsEachRefusedAnswer()
     {
         const string refused = "Error - Check log for details Error Response:\nSign-in is not available here (stand-in)";
         var share = Add<FBScript>("Share");
@@ -343,7 +343,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job19_UIRate_OpensTheStorePageAndLeavesTheGameAsItIs()
+    public void UIRate_OpensTheStorePageAndLeavesTheGameAsItIs()
     {
         var rate = Add<UIRate>("Rate");
         Host.Frame();
@@ -356,7 +356,7 @@ public class EffectTests : SceneTest
     }
 
     [Fact]
-    public void Job20_AdMobScript_BannerStartsHiddenAndShowsAndHidesOnRequest()
+    public void AdMobScript_BannerStartsHiddenAndShowsAndHidesOnRequest()
     {
         MainCamera().AddComponent<AdMobScript>()._adUnitId = "ca-app-pub-test";
         Assert.Null(GoogleMobileAds.Api.BannerView.Last);

@@ -49,7 +49,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job07_TouchLogicV2_HandsEachTouchToItsHandlers()
+    public void TouchLogicV2_HandsEachTouchToItsHandlers()
     {
         Probe probe = Make("Probe", typeof(GUITexture), typeof(Probe)).GetComponent<Probe>();
         probe.GetComponent<GUITexture>().pixelInset = new Rect(100, 100, 200, 200);
@@ -67,7 +67,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job07_OptionsMenu_EachButtonLoadsItsScene()
+    public void OptionsMenu_EachButtonLoadsItsScene()
     {
         GameObject loading = null;
         Host.Register("GameOptions", () =>
@@ -98,7 +98,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job08_ControlScheme_ChangeButtonFlipsSchemeAndPreview()
+    public void ControlScheme_ChangeButtonFlipsSchemeAndPreview()
     {
         GUISkin option1 = Skin(300, 200), option2 = Skin();
         Texture2D original = Tex(64, 64), joystickPreview = Tex(64, 64);
@@ -174,7 +174,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job09_LevelSelect_TouchChoosesReachedCheckpoint()
+    public void LevelSelect_TouchChoosesReachedCheckpoint()
     {
         SaveProgress(true, true, false);
         LayOutUiLevelMenu(out UISelectLevel[] chk, out RectTransform stage);
@@ -209,7 +209,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job09_LevelSelect_SliderLightsCheckpointUnderCentre()
+    public void LevelSelect_SliderLightsCheckpointUnderCentre()
     {
         SaveProgress(false, true, false);
         LayOutUiLevelMenu(out _, out RectTransform stage);
@@ -262,7 +262,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job09_LegacyLevelSelect_TapSelectsUnlockedCheckpoint()
+    public void LegacyLevelSelect_TapSelectsUnlockedCheckpoint()
     {
         SaveProgress(false, true, true);
         LayOutLegacyLevelMenu();
@@ -291,7 +291,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job09_LegacyLevelSelect_DragAndBackDoNotSelect()
+    public void LegacyLevelSelect_DragAndBackDoNotSelect()
     {
         SaveProgress(true, true, true);
         Host.Register("LevelMenu", LayOutLegacyLevelMenu);
@@ -313,7 +313,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job10_Pause_PauseAndUnpauseTouches()
+    public void Pause_PauseAndUnpauseTouches()
     {
         PlayerController._bubble = false;
         GameObject cam = MainCamera();
@@ -375,7 +375,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void Job10_Pause_LegacyPauserMenu()
+    public void Pause_LegacyPauserMenu()
     {
         PlayerController._bubble = false;
         GameObject cam = MainCamera();

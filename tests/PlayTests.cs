@@ -106,7 +106,7 @@ public class PlayTests : SceneTest
         Add<DestroyPlayer>(name, d => d._deathAnimation = Host.Prefab(Make("Death", typeof(GUITexture), typeof(DeathScreen))));
 
     [Fact]
-    public void Job11_PlayerControl_ButtonsMoveFaceAndJump()
+    public void PlayerControl_ButtonsMoveFaceAndJump()
     {
         Level();
         var jump = Add<GUITexture>("Jump", g => g.pixelInset = new Rect(0, 0, 100, 100));
@@ -138,7 +138,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job11_PlayerController_WallSlideAndWallJump()
+    public void PlayerController_WallSlideAndWallJump()
     {
         Level();
         Box("Wall", "Wall", 1.2f, 1, 10);
@@ -160,7 +160,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job11_PlayerController_BubbleGravityFlipAndFinalWalk()
+    public void PlayerController_BubbleGravityFlipAndFinalWalk()
     {
         Level();
         Host.Frames(2);
@@ -197,7 +197,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job12_RayCast2d1_CastsLineBandAndLightsThenTravels()
+    public void RayCast2d1_CastsLineBandAndLightsThenTravels()
     {
         Level();
         RayCast2d1 ray = Light(0, -20, 7.5f);
@@ -219,7 +219,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job12_RayCast2d1_SpeedAndSizeChanges()
+    public void RayCast2d1_SpeedAndSizeChanges()
     {
         Level();
         RayCast2d1 ray = Light(0);
@@ -244,7 +244,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job12_RayCast2d1_DissapearLightFadesHidesAndReturns()
+    public void RayCast2d1_DissapearLightFadesHidesAndReturns()
     {
         Level();
         RayCast2d1 ray = Light(0);
@@ -272,7 +272,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job12_CreateLight_SpawnsTheNextLightOnce()
+    public void CreateLight_SpawnsTheNextLightOnce()
     {
         Level();
         RayCast2d1 ray = Light(6);
@@ -291,7 +291,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job12_DestroyLightDistance_LightPastRangeGoes()
+    public void DestroyLightDistance_LightPastRangeGoes()
     {
         Level();
         GameObject root = Light(20).transform.parent.gameObject;
@@ -303,7 +303,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job12_DestroyLigth_LightOver30FromCameraGoes()
+    public void DestroyLigth_LightOver30FromCameraGoes()
     {
         Level().transform.position = new Vector3(20, 0, -10);
         GameObject near = Light(5).transform.parent.gameObject;
@@ -320,7 +320,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job13_DestroyPlayer_DeathScreenBringsPlayerBackAtCheckpoint()
+    public void DestroyPlayer_DeathScreenBringsPlayerBackAtCheckpoint()
     {
         Level(5);
         DestroyPlayer spikes = Hazard("Spikes");
@@ -354,7 +354,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job13_DestroyPlayer_EnemyArmingShieldAndRespawnAtStart()
+    public void DestroyPlayer_EnemyArmingShieldAndRespawnAtStart()
     {
         GameManager gm = Level();
         DestroyPlayer enemy = Hazard("Enemy");
@@ -387,7 +387,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job14_GameManager_StartsAtSavedCheckpointAndSavesTheNext()
+    public void GameManager_StartsAtSavedCheckpointAndSavesTheNext()
     {
         Level(5, 10, 15);
         PlayerPrefsX.SetVector3("CheckSpawn", new Vector3(5, 0, 0));
@@ -404,7 +404,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job14_GameManager_NothingSavedStartsAtTeleportThenSavesInOrder()
+    public void GameManager_NothingSavedStartsAtTeleportThenSavesInOrder()
     {
         Level(5, 10)._teleport.transform.position = new Vector3(-3, 2, 0);
         Host.Frames(2);
@@ -423,7 +423,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job15_PowerPlayerSpeed_RunsFasterForItsTime()
+    public void PowerPlayerSpeed_RunsFasterForItsTime()
     {
         Level();
         var speed = PowerUp<PowerPlayerSpeed>("Speed");
@@ -443,7 +443,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job15_PowerJump_FirstTimeThroughRealizeEffect()
+    public void PowerJump_FirstTimeThroughRealizeEffect()
     {
         Level();
         var jump = PowerUp<PowerJump>("Jump");
@@ -467,7 +467,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job15_PowerDown_SlowsLightThenGameManagerDefaultReturns()
+    public void PowerDown_SlowsLightThenGameManagerDefaultReturns()
     {
         Level();
         RayCast2d1 ray = Light(0);
@@ -490,7 +490,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job15_PowerDownDissapearLight_DarkForItsTime()
+    public void PowerDownDissapearLight_DarkForItsTime()
     {
         Level();
         var dark = PowerUp<PowerDownDissapearLight>("Dark", p => p.invokeTime = 2);
@@ -509,7 +509,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job15_Cannon_LaunchesForASecondAndTurns()
+    public void Cannon_LaunchesForASecondAndTurns()
     {
         Level();
         var cannon = Add<Cannon>("Cannon");
@@ -531,7 +531,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job15_Portal_SendsPlayerToExitOrWaitsForRealizeEffect()
+    public void Portal_SendsPlayerToExitOrWaitsForRealizeEffect()
     {
         Level();
         var portal = Add<Portal>("Portal", p => p._exitPortal = At("Exit", 30, 1).gameObject);
@@ -552,7 +552,7 @@ public class PlayTests : SceneTest
     }
 
     [Fact]
-    public void Job15_SwitchShieldAndSwitchBubble_ShowWhileFlagsOn()
+    public void SwitchShieldAndSwitchBubble_ShowWhileFlagsOn()
     {
         Level();
         Renderer shield = Make("Shield", typeof(SpriteRenderer), typeof(SwitchShield)).GetComponent<Renderer>();
